@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Cubemapper : MonoBehaviour {
+
+    public Camera sourceCamera;
+    public Cubemap cubemap;
+
+	void setCubemap()
+    {
+        sourceCamera.RenderToCubemap(cubemap);
+    }
+}

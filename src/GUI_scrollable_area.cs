@@ -1,0 +1,284 @@
+using UnityEngine;
+using System.Collections;
+
+public class GUI_scrollable_area : MonoBehaviour
+{
+	// Scripts Referance
+	public SR SR;	
+	
+	//scrollable distances
+	public enum direction_enum{Horizontal,Vertical,Both,}
+	public direction_enum direction=direction_enum.Both;
+	private bool horizontal;
+	private bool vertical;
+	public float x_limit;
+	public float y_limit;
+	
+	//Interaction
+	int layerMask=1024;
+	private bool mouse_held_down;
+	private int finger_id;
+	private Transform self_transform;
+	private Transform child_transform;
+	private Vector3 finger_recorded_position;
+	private Vector3 child_transform_recorded_position;
+	private Touch touch;
+	private RaycastHit hit;
+	private Ray ray;
+	
+	//swipe
+	public float swipe_sensitivity=1f;
+	public bool enable_swipe;
+	public float swipe_detection_distance=1f;
+	public bool swipe_on_finger_up=true;
+	private Vector3 finger_recorded_position_for_swipe;
+	private Vector3 finger_delta_position;
+	private Vector3 finger_current_position;
+	private float swipe_intensity;
+	[HideInInspector]
+	public string swipe_direction;
+	private float swipe_angle;
+	[HideInInspector]
+	public Vector3 finger_position_global;
+	public int swipe_direction_int;
+	
+	private float temp_x;
+	private float temp_y;
+	
+	private Vector3 animate_to;
+	
+	private GameObject animate_position_helper;
+	
+	void Start ()
+	{
+		if(SR==null)
+		{
+			SR=GameObject.Find("Scripts_Reference").GetComponent<SR>();
+		}
+		
+		self_transform=transform;
+		child_transform=self_transform.GetChild(0);
+		
+		child_transform.GetComponent<GUI_TAGS>().GUI_scrollable_area=true;
+		
+		if(direction==direction_enum.Horizontal || direction==direction_enum.Both)
+		{
+			horizontal=true;
+		}
+		if(direction==direction_enum.Vertical || direction==direction_enum.Both)
+		{
+			vertical=true;
+		}
+	}
+	
+	void Update ()
+	{
+		if(mouse_held_down)
+		{
+			for(int i=0;i<Input.touchCount;i++)
+			{
+				touch=Input.touches[i];
+				if(touch.fingerId==finger_id)
+				{
+					if(touch.phase==TouchPhase.Moved)
+					{
+						finger_moved(touch.position);
+					}
+					if(touch.phase==TouchPhase.Ended)
+					{
+						finger_lifted();
+					}
+				}
+			}
+
+			if(Application.isEditor)
+			{
+				finger_moved(Input.mousePosition);
+				
+				if(Input.GetMouseButtonUp(0))
+				{
+					finger_lifted();
+				}
+			}
+		}
+	}
+
+
+	public void finger_touched(int finger_id_local,Vector3 finger_position)
+	{
+		if(!mouse_held_down)
+		{
+			if(animate_position_helper!=null && animate_position_helper.activeInHierarchy)
+			{
+				SR.GF_script.despawn(animate_position_helper.transform,"common");
+			}
+			
+			mouse_held_down=true;
+			finger_id=finger_id_local;
+			finger_recorded_position=finger_position;
+			child_transform_recorded_position=child_transform.localPosition;
+		}
+	}
+	void finger_moved(Vector3 finger_position)
+	{
+		if(horizontal)
+		{
+			temp_x=child_transform_recorded_position.x+((finger_position.x-finger_recorded_position.x) / SR.GUI_Manager_script.resolution_factor_x);
+
+			if(temp_x>0)
+			{
+				temp_x=0;
+			}
+			
+			child_transform.localPosition=new Vector3(temp_x, child_transform.localPosition.y,0);
+			if(child_transform.localPosition.x<x_limit)
+			{
+				child_transform.localPosition=new Vector3(x_limit, child_transform.localPosition.y,0);
+			}
+		}
+		if(vertical)
+		{
+			temp_y=child_transform_recorded_position.y+((finger_position.y-finger_recorded_position.y) / SR.GUI_Manager_script.resolution_factor_y);
+
+			if(temp_y<0)
+			{
+				temp_y=0;
+			}
+			
+			child_transform.localPosition=new Vector3(child_transform.localPosition.x,temp_y,0);
+			if(child_transform.localPosition.y>y_limit)
+			{
+				child_transform.localPosition=new Vector3(child_transform.localPosition.x,y_limit,0);
+			}
+		}
+		
+		//swipe 
+		if(enable_swipe)
+		{
+			finger_current_position=finger_position;
+			finger_delta_position=finger_current_position-finger_recorded_position_for_swipe;
+			finger_recorded_position_for_swipe=finger_position;
+		}
+	}
+
+
+	void finger_lifted()
+	{
+		//swipe 
+		mouse_held_down=false;
+		if(enable_swipe)
+		{
+			swipe_detector();
+		}		
+	}
+	
+	
+	void swipe_detector()
+	{
+		//reference point
+		finger_recorded_position_for_swipe=finger_current_position-finger_delta_position;
+		
+		finger_current_position=finger_recorded_position_for_swipe+finger_delta_position;
+				
+		swipe_intensity=Vector3.Distance(finger_recorded_position_for_swipe,finger_current_position) * SR.GUI_Manager_script.resolution_factor;
+		swipe_intensity=swipe_intensity/4 * swipe_sensitivity;
+		
+		if(swipe_intensity>2)
+		{
+			Vector2 v1 = new Vector2 (finger_recorded_position_for_swipe.x, finger_recorded_position_for_swipe.y); 
+			Vector2 v2 = new Vector2 (finger_current_position.x, finger_current_position.y);
+			
+			swipe_angle = Mathf.Atan2(v2.y - v1.y, v2.x - v1.x)*180/3.141592f;
+			
+			if (swipe_angle < 0)
+			{
+				swipe_angle += 360;
+			}
+		
+
+
+			if (swipe_angle > 315 || swipe_angle <= 45)
+			{
+				swipe_direction="right"; 
+			}
+			if (swipe_angle > 45 && swipe_angle <= 135)
+			{
+				swipe_direction="up"; 
+			}
+			if (swipe_angle > 135 && swipe_angle <= 225)
+			{
+				swipe_direction="left"; 
+			}       
+			if (swipe_angle > 225 && swipe_angle <= 315)
+			{
+				swipe_direction="down"; 
+			}
+			
+			
+			if(horizontal)
+			{
+				if(swipe_direction=="right")
+				{
+					animate_to=new Vector3(child_transform.localPosition.x+swipe_intensity,0,0);
+				}
+				if(swipe_direction=="left")
+				{
+					animate_to=new Vector3(child_transform.localPosition.x-swipe_intensity,0,0);
+				}
+			}
+			if(vertical)
+			{
+				if(swipe_direction=="up")
+				{
+					animate_to=new Vector3(0,child_transform.localPosition.y+swipe_intensity,0);
+				}
+				if(swipe_direction=="down")
+				{
+					animate_to=new Vector3(0,child_transform.localPosition.y-swipe_intensity,0);
+				}
+			}
+			
+			animate_position_helper=SR.GF_script.animate_position(child_transform,child_transform.localPosition,animate_to,2,0,"slippery_start","position").gameObject;
+			StartCoroutine("check");
+			print(swipe_intensity);
+		}
+	}
+	
+	IEnumerator check()
+	{
+		while(animate_position_helper.activeInHierarchy )
+		{
+				// stop while x and y is out of range
+				if(horizontal)
+				{
+					if(child_transform.localPosition.x<x_limit)
+					{
+						child_transform.localPosition=new Vector3(x_limit,child_transform.localPosition.y,0);
+						SR.GF_script.despawn(animate_position_helper.transform,"common");
+					}
+					if(child_transform.localPosition.x>0)
+					{
+						child_transform.localPosition=new Vector3(0,child_transform.localPosition.y,0);
+						SR.GF_script.despawn(animate_position_helper.transform,"common");
+					}
+				}
+				
+				if(vertical)
+				{
+					if(child_transform.localPosition.y>y_limit)
+					{
+						child_transform.localPosition=new Vector3(child_transform.localPosition.x,y_limit,0);
+						SR.GF_script.despawn(animate_position_helper.transform,"common");
+					}
+					if(child_transform.localPosition.y<0)
+					{
+						child_transform.localPosition=new Vector3(child_transform.localPosition.x,0,0);
+						SR.GF_script.despawn(animate_position_helper.transform,"common");
+					}
+				}
+
+			yield return null;
+		}
+	}
+	
+}
