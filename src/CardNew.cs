@@ -113,19 +113,7 @@ public class CardNew: MonoBehaviour {
 			if (activeSlot.kingsSlot && cardIndex == 13) {
 				activeSlot.slotImage.SetActive (false);
 			}
-			if (SR.GSF_Solitaire.Bonus == 50000) {//GameStartNow
-				SR.CardSpawner.BonusReducer ();
-				if (SR.GSM_Solitaire.noOfCardsToDraw == 1) {
-					SR.GSF_Solitaire.GamesPlayed++;
-					SR.GSF_Solitaire.Losses++;
-					SR.GSF_Solitaire.SaveValues ();
-				}
-				if (SR.GSM_Solitaire.noOfCardsToDraw == 3) {
-					SR.GSF_Solitaire.GamesPlayedSecondMode++;
-					SR.GSF_Solitaire.LossesSecondMode++;
-					SR.GSF_Solitaire.SaveValues ();
-				}
-			}
+			SR.GSF_Solitaire.CountGameAsPlayed ();
 			mouseHeldDown = true;
 			fingerID = fingerID_local;
 			fingerRecordedPosition = fingerPosition;
@@ -242,6 +230,11 @@ public class CardNew: MonoBehaviour {
 	}
 
 
+
+
+	public void HideCardBack () {
+		hiddenSide.enabled = false;
+	}
 
 
 	public void ScaleCard (float scaleToAmount) {

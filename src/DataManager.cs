@@ -17,6 +17,9 @@ public PersistedData data = new PersistedData();
     }
     private void Awake()
     {
+        instance = this;
+        fileLocation = Application.persistentDataPath + "/PersistedData.json";
+        load();
     }
     public static void save()
     {

@@ -128,6 +128,23 @@ public class GSF_Solitaire: MonoBehaviour
 		AnimationsLibrary.ins.fadeOut(blackoutSprite, 1f, false, AnimationsLibrary.ins.easeOut);
 	}
 
+	public void CountGameAsPlayed()
+	{
+		if (SR.GSF_Solitaire.Bonus == 50000) {//GameStartNow
+			SR.CardSpawner.BonusReducer ();
+			if (SR.GSM_Solitaire.noOfCardsToDraw == 1) {
+				SR.GSF_Solitaire.GamesPlayed++;
+				SR.GSF_Solitaire.Losses++;
+				SR.GSF_Solitaire.SaveValues ();
+			}
+			if (SR.GSM_Solitaire.noOfCardsToDraw == 3) {
+				SR.GSF_Solitaire.GamesPlayedSecondMode++;
+				SR.GSF_Solitaire.LossesSecondMode++;
+				SR.GSF_Solitaire.SaveValues ();
+			}
+		}
+	}
+
 	public void CheckForSoundManager()
 	{
 		Transform SoundManager = GameObject.Find("SOUND_MANAGER").transform;
@@ -149,7 +166,39 @@ public class GSF_Solitaire: MonoBehaviour
 	
 	public IEnumerator LoadOptions()
 	{
-		yield break;
+		yield return null;
+
+		Transform CardAppearanceBtns = SR.GSF_SolitaireGui.OptionsScreen.transform.GetChild(1).GetChild(0);
+		SR.GSF_SolitaireGui.BtnSelectCardAppearanceSolitaire(CardAppearanceBtns.GetChild(0).GetChild(CardBackFaceSavedIndex - 1).GetComponent<GUI_tag_btn>());
+		SR.GSF_SolitaireGui.BtnSelectCardAppearanceSolitaire(CardAppearanceBtns.GetChild(1).GetChild(CardFrontFaceSavedIndex - 1).GetComponent<GUI_tag_btn>());
+
+		if(LeftRightDealSavedIndex == 0)
+		{
+			SR.GSF_SolitaireGui.BtnLeftDealSolitaire(LeftDealBtn);
+		}
+		else
+		{
+			SR.GSF_SolitaireGui.BtnRightDealSolitaire(RightDealBtn);
+		}
+
+		if(ShowBonusSavedIndex == 1)
+		{
+			SR.GSF_SolitaireGui.BtnShowBonusSolitaire(ShowBonusBtn);
+		}
+		else
+		{
+			SR.GSF_SolitaireGui.BtnHideBonusSolitaire(HideBonusBtn);
+		}
+
+		if(PlayerPrefs.GetInt("soundEffectStatus") == 1)
+		{
+			SR.GSF_SolitaireGui.BtnSoundEffectsOn();
+		}
+
+		if(PlayerPrefs.GetInt("activeBgMusic") == 99)
+		{
+			SR.GSF_SolitaireGui.BtnMusicEffectsOn();
+		}
 	}
 	
 	private void Update()

@@ -48,6 +48,9 @@ public class GSF_SolitaireGui : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
+		if (Input.GetKeyDown(KeyCode.Escape)) {
+			BackBtnPressed();
+		}
 	}
 
 	private bool loadRequested;

@@ -24,6 +24,10 @@ public void initiate(string btn_name,Transform btn_transform = null){
 	if(btn_name == "ForceScaleToOne"){
 		SR.GSF_Solitaire.ForceScaleToOne(btn_transform);
 	}
+
+	if(btn_name == "BackToStartScreen"){
+		SR.GSF_SolitaireGui.BtnGoBackToHome();
+	}
 	
 
 	if(BtnScript!=null && Solitaire){

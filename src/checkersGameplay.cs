@@ -773,6 +773,7 @@ public class checkersGameplay : MonoBehaviour {
     }
     void backBtn()
     {
+        SRS.goBackToHome();
     }
 
 	public void sendLog()

@@ -64,5 +64,12 @@ public class checkersStatsManager : MonoBehaviour {
 	}
 
 	public void renderStats () {
+		winPercent = gamesPLayed > 0 ? Mathf.FloorToInt (gamesWon * 100f / gamesPLayed) : 0;
+		gamesPlayedMesh.text = gamesPLayed.ToString ();
+		gamesWonMesh.text = gamesWon.ToString ();
+		gamesLostMesh.text = gamesLost.ToString ();
+		winPercentMesh.text = winPercent + " %";
+		currentStreakMesh.text = currentStreak.ToString ();
+		bestStreakMesh.text = bestStreak.ToString ();
 	}
 }
