@@ -20,6 +20,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 		static string sceneToLoad;
+		static bool building;
 
 		/// <summary>Errors and exceptions the game logged, as Unity's console would show them.</summary>
 		public static readonly List<string> Errors = new List<string>();
@@ -36,7 +37,24 @@ namespace UnityEngine
 			if (!scenes.TryGetValue(name, out Action build)) throw new ArgumentException("no scene registered as " + name);
 			DestroyAll();
 			ActiveScene = name;
-			build();
+			Build(build);
+		}
+
+		/// <summary>Runs the builder with Awake and OnEnable held back until every object it makes
+		/// has its fields set, as Unity does when it loads a scene.</summary>
+		public static void Build(Action build)
+		{
+			building = true;
+			try
+			{
+				build();
+			}
+			finally
+			{
+				building = false;
+			}
+			foreach (GameObject go in objects.ToArray())
+				if (go.transform.parent == null) RefreshTree(go);
 		}
 
 		internal static void RequestLoad(string name) { sceneToLoad = name; }
@@ -143,6 +161,7 @@ namespace UnityEngine
 
 		internal static void Refresh(MonoBehaviour mb)
 		{
+			if (building) return;
 			bool active = !mb.destroyed && mb.gameObject.activeInHierarchy;
 			if (active && !mb.awoken)
 			{

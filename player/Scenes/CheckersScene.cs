@@ -1,0 +1,5 @@
+// The checkers scene (to be built).
+public static class CheckersScene
+{
+	public static void Build() { }
+}

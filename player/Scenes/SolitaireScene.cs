@@ -1,0 +1,5 @@
+// The solitaire scene (to be built).
+public static class SolitaireScene
+{
+	public static void Build(bool oldSystem) { }
+}
