@@ -96,6 +96,7 @@ public static class Commands
 			else if (sprite == null && text == null && mesh != null) what = "mesh";
 			if (what == null) continue;
 			Vector3 screen = Camera.main.WorldToScreenPoint(go.transform.position);
+			if (screen.x < 0 || screen.x > Screen.width || screen.y < 0 || screen.y > Screen.height) continue;
 			seen.Add((go.transform.position.z, string.Format(CultureInfo.InvariantCulture, "{0}: {1} at {2:0},{3:0}", go.name, what, screen.x, screen.y)));
 		}
 		return seen.OrderBy(s => s.z).Select(s => s.line).ToList();

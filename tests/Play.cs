@@ -13,13 +13,13 @@ public sealed class Play : IDisposable
 	readonly StringWriter output = new StringWriter();
 	public readonly string DataFolder;
 
-	public Play(string dataFolder = null)
+	public Play(string dataFolder = null, int seed = 7)
 	{
 		DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "soli-check-tests", Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", DataFolder);
 		Console.SetOut(output);
 		Engine.Reset();
-		UnityEngine.Random.InitState(7);
+		UnityEngine.Random.InitState(seed);
 	}
 
 	/// <summary>Builds the scene as `dotnet run --project player -- scene [old]` does.</summary>

@@ -1,0 +1,212 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The seeded deal (seed 10), columns top to bottom, + face up:
+// QH+ | JD- 6H+ | 5S- 10D- AS+ | 8C- 8S- 4S- AD+ | 5C- 2S- 10C- AH- QS+ | 9S- 2D- 3C- 9C- KC- 10S+ | KD- QD- 3H- JC- 2H- 7D- KH+
+// open deck JH, closed deck top 7H.
+public class SolitaireTests
+{
+	static SR SR { get { return GameObject.Find("Scripts_Reference").GetComponent<SR>(); } }
+	static GSM_Solitaire Gsm { get { return SR.GSM_Solitaire; } }
+	static GSF_Solitaire Gsf { get { return SR.GSF_Solitaire; } }
+
+	static Play Deal(string drawButton = "BtnPlaySolitaire1", string folder = null)
+	{
+		return new Play(folder, seed: 10).Start("solitaire").Do("wait 0.1", "tap " + drawButton, "wait 2");
+	}
+
+	static string Cards(Slot slot) { return string.Join(" ", slot.allChildCards.Select(c => c.name)); }
+
+	static bool FaceUp(CardNew card) { return Mathf.FloorToInt(card.selfTransform.localEulerAngles.y) == 180; }
+
+	static string Text(string name) { return GameObject.Find(name).GetComponent<tk2dTextMesh>().text; }
+
+	[Fact]
+	public void NewGameDealsSevenColumnsAndDrawsFromTheClosedDeck()
+	{
+		using var play = Deal("BtnPlaySolitaire3");
+
+		Assert.False(SR.GSF_SolitaireGui.HomeMenu.activeSelf);
+		for (int i = 0; i < 7; i++)
+		{
+			Slot column = Gsm.kingSlots[i];
+			Assert.Equal(i + 1, column.allChildCards.Count);
+			Assert.Equal(new[] { true }, column.allChildCards.Where(FaceUp).Select(c => c == column.lastChildCard));
+		}
+		Assert.Equal(21, Gsm.closedDeckSlot.allChildCards.Count);
+		Assert.Equal(3, Gsm.openDeckSlot.allChildCards.Count(FaceUp));
+		Assert.Equal(("0", "50,000"), (Text("Score"), Text("Bonus")));
+
+		string firstDeal = Cards(Gsm.kingSlots[6]);
+		play.Do("tap BtnNotificationSolitaire", "tap BtnDealSolitaire", "wait 2");
+		Assert.NotEqual(firstDeal, Cards(Gsm.kingSlots[6]));
+		Assert.Equal(7, Gsm.kingSlots[6].allChildCards.Count);
+		Assert.Equal(3, Gsm.openDeckSlot.allChildCards.Count);
+	}
+
+	[Fact]
+	public void ClosedDeckDrawsAndShuffleTurnsTheOpenDeckBack()
+	{
+		using var play = Deal("BtnPlaySolitaire1").Do("tap AS", "wait 0.5", "tap AD", "wait 0.5");
+		Assert.Equal(300, Gsf.Score);
+
+		play.Do("tap ClosedDeck", "wait 0.5");
+		Assert.Equal("JH 7H", Cards(Gsm.openDeckSlot));
+		for (int i = 0; i < 22; i++) play.Do("tap ClosedDeck", "wait 0.3");
+		play.Do("wait 0.5");
+		Assert.Empty(Gsm.closedDeckSlot.allChildCards);
+		Assert.Equal(24, Gsm.openDeckSlot.allChildCards.Count(FaceUp));
+
+		play.Do("tap BtnShuffleDeck", "wait 1.5");
+		Assert.Equal(24, Gsm.closedDeckSlot.allChildCards.Count);
+		Assert.Empty(Gsm.openDeckSlot.allChildCards);
+		Assert.Equal("JH", Gsm.closedDeckSlot.lastChildCard.name);
+		Assert.Equal(100, Gsf.Score);
+	}
+
+	[Fact]
+	public void DragsAndTapsMoveCardsWhereTheyFitAndScore()
+	{
+		using var play = Deal();
+
+		play.Do("drag QS KH", "wait 1");
+		Assert.Equal("KD QD 3H JC 2H 7D KH QS", Cards(Gsm.kingSlots[6]));
+		Assert.True(FaceUp(Gsm.kingSlots[4].lastChildCard));
+		Assert.Equal((50, 1, 1), (Gsf.Score, Gsf.GamesPlayed, Gsf.Losses));
+		Assert.True(Gsf.Bonus < 50000);
+
+		play.Do("tap AH", "wait 1", "drag JH QS", "wait 1");
+		Assert.Equal("AH", Cards(Gsm.aceSlots[0]));
+		Assert.Equal("KH QS JH", string.Join(" ", Gsm.kingSlots[6].allChildCards.Skip(6).Select(c => c.name)));
+		Assert.Equal(250, Gsf.Score);
+
+		play.Do("drag QH 10S", "wait 1", "tap 6H", "wait 1");
+		Assert.Equal("QH", Cards(Gsm.kingSlots[0]));
+		Assert.Equal("JD 6H", Cards(Gsm.kingSlots[1]));
+		Assert.Equal(250, Gsf.Score);
+	}
+
+	[Fact]
+	public void UndoPutsTheLastMoveBackAndTurnsTheCardBack()
+	{
+		using var play = Deal().Do("drag QS KH", "wait 1", "tap BtnUndoSolitaire", "wait 1");
+
+		Assert.Equal("5C 2S 10C AH QS", Cards(Gsm.kingSlots[4]));
+		Assert.False(FaceUp(Gsm.kingSlots[4].allChildCards[3]));
+		Assert.Equal("KH", Gsm.kingSlots[6].lastChildCard.name);
+		Assert.Equal(0, Gsf.Score);
+
+		play.Do("tap BtnUndoSolitaire");
+		Assert.Contains("You Did'nt Made A Move Yet", play.Printed);
+	}
+
+	[Fact]
+	public void LastCardHomeFinishesTheGameAndCountsTheWin()
+	{
+		using var play = Deal();
+		foreach (CardNew card in Gsm.allCards.OrderBy(c => c.cardIndex).ToList())
+		{
+			int suit = "hearts diamonds clubs spades".Split(' ').ToList().IndexOf(card.cardType);
+			Slot slot = card.cardIndex < 13 ? Gsm.aceSlots[suit] : suit < 3 ? Gsm.kingSlots[suit] : Gsm.openDeckSlot;
+			SR.SlotManager.InsertCardIntoSlot(card, slot, false);
+		}
+		Gsm.allCards.ForEach(c => c.selfTransform.localEulerAngles = new Vector3(0, 180, 0));
+
+		play.Do("tap KS", "wait 2");
+
+		Assert.All(Gsm.aceSlots, s => Assert.Equal(13, s.allChildCards.Count));
+		Assert.True(SR.GSF_SolitaireGui.GameoverScreen.activeSelf);
+		Assert.Equal((1, 1, 0, 1, 1), (Gsf.GamesPlayed, Gsf.Wins, Gsf.Losses, Gsf.CurrentStreak, Gsf.BestStreak));
+		Assert.Contains("GameComplete", play.Printed);
+		Assert.Contains("achievement: ACHIEVEMENT_ID_SOLITAIRE_BEGINNER", play.Printed);
+	}
+
+	[Fact]
+	public void StatsShowTheDrawModesFiguresAndResetKeepsThemInTheSaveFile()
+	{
+		string folder;
+		using (var play = Deal().Do("drag QS KH", "wait 1"))
+			folder = play.DataFolder;
+
+		using (var play = Deal(folder: folder).Do("tap BtnStatsSolitaire"))
+		{
+			Assert.Equal(new[] { "1", "0", "1", "0 %" }, new[] { "Gamesplayed", "Gameswon", "Gameslost", "WinPercent" }.Select(Text));
+			play.Do("tap BtnResumeStats", "tap BtnQuitGameNotification", "tap BtnPlaySolitaire3", "wait 2", "tap BtnStatsSolitaire");
+			Assert.Equal("0", Text("Gamesplayed"));
+			play.Do("tap BtnResumeStats", "tap BtnQuitGameNotification", "tap BtnPlaySolitaire1", "wait 2", "tap BtnStatsSolitaire", "tap BtnResetStatsNotification", "tap BtnResetStatsSolitaire");
+			Assert.Equal("0", Text("Gamesplayed"));
+		}
+		using (Deal(folder: folder).Do("tap BtnStatsSolitaire"))
+			Assert.Equal(new[] { "0", "0" }, new[] { "Gamesplayed", "Gameslost" }.Select(Text));
+	}
+
+	static void AssertOptions(string back, string front, float dealRowX, bool bonusShown)
+	{
+		Assert.All(SR.GSF_SolitaireGui.CardsBack, b => Assert.Equal(back, b.CurrentSpriteName));
+		Assert.Equal(front, SR.GSF_SolitaireGui.CardsFront[14].CurrentSpriteName);
+		Assert.Equal(dealRowX, Gsf.Slots.GetChild(0).localPosition.x);
+		Assert.Equal(bonusShown, Gsf.BonusTextMesh.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void OptionsChangeTheCardsAndDealAndComeBackAtTheNextStart()
+	{
+		string folder;
+		using (var play = Deal())
+		{
+			AssertOptions("card_1", "card_1_1_1", 15, true);
+			play.Do("tap BtnOptionsSolitaire", "tap Back3", "tap Front2", "tap BtnLeftDealSolitaire", "tap BtnShowBonusSolitaire", "tap BtnResumeOptions");
+			AssertOptions("card_3", "card_2_1_1", 0, false);
+			folder = play.DataFolder;
+		}
+		using (new Play(folder).Start("solitaire").Do("wait 0.1"))
+			AssertOptions("card_3", "card_2_1_1", 0, false);
+	}
+
+	static bool Shown(string screen) { return GameObject.Find(screen) != null; }
+
+	[Fact]
+	public void ScreensOpenAndCloseAndTheBackButtonLeavesForHome()
+	{
+		using var play = Deal().Do("tap BtnPauseSolitaire");
+		Assert.True(Shown("PauseScreen") && Gsf.BonusReducerMultiplier == 0);
+		play.Do("key Escape", "tap BtnNotificationSolitaire");
+		Assert.True(!Shown("PauseScreen") && Shown("Notification"));
+		play.Do("key Escape", "drag QS KH", "wait 1", "tap BtnQuitGameNotification");
+		Assert.True(!Shown("Notification") && Shown("QuitGameNotification"));
+		play.Do("tap BtnQuitGameNotificationClose", "tap BtnQuitGameNotification", "tap BtnHomeMenuQuit");
+		Assert.True(!Shown("QuitGameNotification") && Shown("HomeMenu"));
+
+		play.Do("tap BtnScoreBox", "wait 0.5");
+		Assert.True(Shown("ScoreBox") && !Shown("MainMenu"));
+		play.Do("tap Btn3CardDrawScores");
+		Assert.True(Shown("ThreeCardDrawScores") && !Shown("OneCardDrawScores"));
+		play.Do("tap BtnScoreBoxClose", "wait 0.5");
+		Assert.True(!Shown("ScoreBox") && Shown("MainMenu"));
+
+		play.Do("key Escape", "wait 1.2");
+		Assert.Equal("home", Engine.ActiveScene);
+	}
+
+	[Fact]
+	public void SoundAndMusicSwitchesMuteAndStopAndAreKept()
+	{
+		string folder;
+		using (var play = Deal().Do("tap BtnOptionsSolitaire", "tap BtnSoundEffectsOn", "tap BtnMusicEffectsOn", "tap BtnMusicEffectsOff", "wait 0.5"))
+		{
+			Assert.True(SR.sounds_script.solitaire_aspot.mute);
+			Assert.True(SR.sounds_script.music_1.isPlaying);
+			Assert.Contains("sound: music_1", play.Printed);
+			play.Do("tap BtnMusicEffectsOn", "wait 1", "tap BtnResumeOptions", "tap AS", "wait 0.5");
+			Assert.False(SR.sounds_script.music_1.isPlaying);
+			Assert.DoesNotContain("sound: solitaire_aspot", play.Printed);
+			folder = play.DataFolder;
+		}
+		using (var play = Deal(folder: folder))
+		{
+			Assert.True(SR.sounds_script.solitaire_deal.mute && SR.GSF_SolitaireGui.MusicEffectsOffBtn.activeSelf);
+			Assert.DoesNotContain("sound: music_1", play.Printed);
+		}
+	}
+}
