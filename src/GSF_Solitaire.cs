@@ -624,9 +624,9 @@ public class GSF_Solitaire: MonoBehaviour
 			
 			yield return new WaitForSeconds(0.3f);
 			
-			while(NoOfEmptySlots < 6)
+			while(NoOfEmptySlots < 7)
 			{
-				for(int i=0;i<7 && NoOfEmptySlots < 6;i++)
+				for(int i=0;i<7 && NoOfEmptySlots < 7;i++)
 				{
 					Transform ActiveSlot = Slots.GetChild(1).GetChild(i).GetChild(1);
 					
