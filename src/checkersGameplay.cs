@@ -653,6 +653,7 @@ public class checkersGameplay : MonoBehaviour {
 		gameOverMsgTxtMesh.text = (loserStone == stoneType.black) ? "You Won" : "You Lost";
 		gameOverParticle.startColor = (loserStone == stoneType.black) ? Color.green : Color.red;
         SRS.guiPanelManager.switchPanel(2);
+		played = false;
 	}
 
 	IEnumerator gameOver_c (stoneType _loserStone) {
