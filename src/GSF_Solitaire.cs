@@ -711,6 +711,7 @@ public class GSF_Solitaire: MonoBehaviour
 		}
 
 		yield return new WaitForSeconds(0.5f);
+		GameoverAnimtionRunning = false;
 
 		//Show Game Over Menu
 		SR.guiPanelsManager.switchPanel(4);

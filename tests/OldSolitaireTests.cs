@@ -2,9 +2,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The old card engine, seed 10, columns top to bottom, + face up:
-// 8C+ | QD- 4C+ | 4H- AC- JS+ | 5D- 3C- KD- 10D+ | 5C- 10H- 6S- 7D- JH+ | QC- 5S- KC- 2D- 2H- 8S+ | 5H- 9S- 4D- 8H- JC- 10C- 7S+
-// open deck 7C, hidden deck top QS.
+// The old card engine, seed 1, columns top to bottom, + face up:
+// KH+ | 6H- JS+ | KD- 5H- KS+ | 2S- 8C- JC- KC+ | 9C- 2H- 10C- AS- 9H+ | 10D- 2D- 3D- 10S- 9D- 10H+ | 6D- 5D- 6C- 4H- 5S- 4S- 4D+
+// open deck 8H, hidden deck top 7S.
 public class OldSolitaireTests
 {
 	static GSF_Solitaire Gsf { get { return GameObject.Find("Scripts_Reference").GetComponent<SR>().GSF_Solitaire; } }
@@ -16,24 +16,24 @@ public class OldSolitaireTests
 		return string.Join(" ", Enumerable.Range(1, holder.childCount - 1).Select(i => holder.GetChild(i).name));
 	}
 
-	static Play Deal() { return new Play(seed: 10).Start("solitaire", old: true).Do("wait 0.1", "tap BtnPlaySolitaire1", "wait 2"); }
+	static Play Deal() { return new Play().Start("solitaire", old: true).Seed(1).Do("wait 0.1", "tap BtnPlaySolitaire1", "wait 2"); }
 
 	[Fact]
 	public void OldEngineDealsDrawsMovesUndoesAndShuffles()
 	{
 		using var play = Deal();
 		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7 }, Enumerable.Range(0, 7).Select(i => Slot(1, i).childCount - 1));
-		Assert.Equal(("7C", 23), (Cards(Gsf.OnScreenDeck), Gsf.HiddenDeck.childCount - 1));
+		Assert.Equal(("8H", 23), (Cards(Gsf.OnScreenDeck), Gsf.HiddenDeck.childCount - 1));
 
-		play.Do("drag 10D JS", "wait 1", "drag 8C 7S", "wait 1");
-		Assert.Equal(("4H AC JS 10D", "5D 3C KD", "8C"), (Cards(Slot(1, 2)), Cards(Slot(1, 3)), Cards(Slot(1, 0))));
-		Assert.False(Gsf.Slots.GetChild(1).GetChild(3).GetChild(1).GetChild(3).GetComponent<Card>().Hidden);
+		play.Do("drag 10H JS", "wait 1", "drag 4D KH", "wait 1");
+		Assert.Equal(("6H JS 10H", "10D 2D 3D 10S 9D", "KH"), (Cards(Slot(1, 1)), Cards(Slot(1, 5)), Cards(Slot(1, 0))));
+		Assert.False(Slot(1, 5).GetChild(5).GetComponent<Card>().Hidden);
 		Assert.Equal(50, Gsf.Score);
 
 		play.Do("tap ClosedDeck", "wait 0.5");
-		Assert.Equal("7C QS", Cards(Gsf.OnScreenDeck));
+		Assert.Equal("8H 7S", Cards(Gsf.OnScreenDeck));
 		play.Do("tap BtnUndoSolitaire", "wait 0.5");
-		Assert.Equal(("7C", "QS", 0), (Cards(Gsf.OnScreenDeck), Gsf.HiddenDeck.GetChild(23).name, Gsf.Score));
+		Assert.Equal(("8H", "7S", 0), (Cards(Gsf.OnScreenDeck), Gsf.HiddenDeck.GetChild(23).name, Gsf.Score));
 
 		for (int i = 0; i < 23; i++) play.Do("tap ClosedDeck", "wait 0.4");
 		Assert.Equal(1, Gsf.HiddenDeck.childCount);

@@ -13,13 +13,12 @@ public sealed class Play : IDisposable
 	readonly StringWriter output = new StringWriter();
 	public readonly string DataFolder;
 
-	public Play(string dataFolder = null, int seed = 7)
+	public Play(string dataFolder = null)
 	{
 		DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "soli-check-tests", Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", DataFolder);
 		Console.SetOut(output);
 		Engine.Reset();
-		UnityEngine.Random.InitState(seed);
 	}
 
 	/// <summary>Builds the scene as `dotnet run --project player -- scene [old]` does.</summary>
@@ -27,6 +26,13 @@ public sealed class Play : IDisposable
 	{
 		Scenes.Register(old);
 		Engine.LoadScene(scene);
+		return this;
+	}
+
+	/// <summary>Makes the random numbers from here on (the deal) repeatable.</summary>
+	public Play Seed(int seed)
+	{
+		UnityEngine.Random.InitState(seed);
 		return this;
 	}
 

@@ -2,9 +2,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The seeded deal (seed 10), columns top to bottom, + face up:
-// QH+ | JD- 6H+ | 5S- 10D- AS+ | 8C- 8S- 4S- AD+ | 5C- 2S- 10C- AH- QS+ | 9S- 2D- 3C- 9C- KC- 10S+ | KD- QD- 3H- JC- 2H- 7D- KH+
-// open deck JH, closed deck top 7H.
+// The seeded deal (seed 13), columns top to bottom, + face up:
+// 2D+ | 9S- 3C+ | KC- KS- JC+ | 4D- 2S- 10D- AS+ | KH- 5C- 9H- 4S- AH+ | 6D- 7H- 10H- QD- JD- 3H+ | AC- 5D- QH- 8D- 10C- 6S- 6H+
+// open deck 7C, closed deck top 2H.
 public class SolitaireTests
 {
 	static SR SR { get { return GameObject.Find("Scripts_Reference").GetComponent<SR>(); } }
@@ -13,7 +13,7 @@ public class SolitaireTests
 
 	static Play Deal(string drawButton = "BtnPlaySolitaire1", string folder = null)
 	{
-		return new Play(folder, seed: 10).Start("solitaire").Do("wait 0.1", "tap " + drawButton, "wait 2");
+		return new Play(folder).Start("solitaire").Seed(13).Do("wait 0.1", "tap " + drawButton, "wait 2");
 	}
 
 	static string Cards(Slot slot) { return string.Join(" ", slot.allChildCards.Select(c => c.name)); }
@@ -48,11 +48,11 @@ public class SolitaireTests
 	[Fact]
 	public void ClosedDeckDrawsAndShuffleTurnsTheOpenDeckBack()
 	{
-		using var play = Deal("BtnPlaySolitaire1").Do("tap AS", "wait 0.5", "tap AD", "wait 0.5");
+		using var play = Deal("BtnPlaySolitaire1").Do("tap AS", "wait 0.5", "tap AH", "wait 0.5");
 		Assert.Equal(300, Gsf.Score);
 
 		play.Do("tap ClosedDeck", "wait 0.5");
-		Assert.Equal("JH 7H", Cards(Gsm.openDeckSlot));
+		Assert.Equal("7C 2H", Cards(Gsm.openDeckSlot));
 		for (int i = 0; i < 22; i++) play.Do("tap ClosedDeck", "wait 0.3");
 		play.Do("wait 0.5");
 		Assert.Empty(Gsm.closedDeckSlot.allChildCards);
@@ -61,7 +61,7 @@ public class SolitaireTests
 		play.Do("tap BtnShuffleDeck", "wait 1.5");
 		Assert.Equal(24, Gsm.closedDeckSlot.allChildCards.Count);
 		Assert.Empty(Gsm.openDeckSlot.allChildCards);
-		Assert.Equal("JH", Gsm.closedDeckSlot.lastChildCard.name);
+		Assert.Equal("7C", Gsm.closedDeckSlot.lastChildCard.name);
 		Assert.Equal(100, Gsf.Score);
 	}
 
@@ -70,32 +70,29 @@ public class SolitaireTests
 	{
 		using var play = Deal();
 
-		play.Do("drag QS KH", "wait 1");
-		Assert.Equal("KD QD 3H JC 2H 7D KH QS", Cards(Gsm.kingSlots[6]));
-		Assert.True(FaceUp(Gsm.kingSlots[4].lastChildCard));
-		Assert.Equal((50, 1, 1), (Gsf.Score, Gsf.GamesPlayed, Gsf.Losses));
+		play.Do("tap AH", "wait 1", "drag 3H 4S", "wait 1");
+		Assert.Equal("AH", Cards(Gsm.aceSlots[0]));
+		Assert.Equal("KH 5C 9H 4S 3H", Cards(Gsm.kingSlots[4]));
+		Assert.True(FaceUp(Gsm.kingSlots[5].lastChildCard));
+		Assert.Equal((200, 1, 1), (Gsf.Score, Gsf.GamesPlayed, Gsf.Losses));
 		Assert.True(Gsf.Bonus < 50000);
 
-		play.Do("tap AH", "wait 1", "drag JH QS", "wait 1");
-		Assert.Equal("AH", Cards(Gsm.aceSlots[0]));
-		Assert.Equal("KH QS JH", string.Join(" ", Gsm.kingSlots[6].allChildCards.Skip(6).Select(c => c.name)));
-		Assert.Equal(250, Gsf.Score);
-
-		play.Do("drag QH 10S", "wait 1", "tap 6H", "wait 1");
-		Assert.Equal("QH", Cards(Gsm.kingSlots[0]));
-		Assert.Equal("JD 6H", Cards(Gsm.kingSlots[1]));
-		Assert.Equal(250, Gsf.Score);
+		play.Do("drag 2D 3C", "wait 1", "drag JC 6H", "wait 1", "tap ClosedDeck", "wait 0.5", "tap 2H", "wait 1");
+		Assert.Equal("9S 3C 2D", Cards(Gsm.kingSlots[1]));
+		Assert.Equal("KC KS JC", Cards(Gsm.kingSlots[2]));
+		Assert.Equal("AH 2H", Cards(Gsm.aceSlots[0]));
+		Assert.Equal(350, Gsf.Score);
 	}
 
 	[Fact]
 	public void UndoPutsTheLastMoveBackAndTurnsTheCardBack()
 	{
-		using var play = Deal().Do("drag QS KH", "wait 1", "tap BtnUndoSolitaire", "wait 1");
+		using var play = Deal().Do("tap AH", "wait 1", "drag 3H 4S", "wait 1", "tap BtnUndoSolitaire", "wait 1");
 
-		Assert.Equal("5C 2S 10C AH QS", Cards(Gsm.kingSlots[4]));
-		Assert.False(FaceUp(Gsm.kingSlots[4].allChildCards[3]));
-		Assert.Equal("KH", Gsm.kingSlots[6].lastChildCard.name);
-		Assert.Equal(0, Gsf.Score);
+		Assert.Equal("6D 7H 10H QD JD 3H", Cards(Gsm.kingSlots[5]));
+		Assert.False(FaceUp(Gsm.kingSlots[5].allChildCards[4]));
+		Assert.Equal("4S", Gsm.kingSlots[4].lastChildCard.name);
+		Assert.Equal(50, Gsf.Score);
 
 		play.Do("tap BtnUndoSolitaire");
 		Assert.Contains("You Did'nt Made A Move Yet", play.Printed);
@@ -120,13 +117,17 @@ public class SolitaireTests
 		Assert.Equal((1, 1, 0, 1, 1), (Gsf.GamesPlayed, Gsf.Wins, Gsf.Losses, Gsf.CurrentStreak, Gsf.BestStreak));
 		Assert.Contains("GameComplete", play.Printed);
 		Assert.Contains("achievement: ACHIEVEMENT_ID_SOLITAIRE_BEGINNER", play.Printed);
+
+		play.Do("tap BtnPlayAgain", "wait 2", "tap BtnPauseSolitaire");
+		Assert.Equal(7, Gsm.kingSlots[6].allChildCards.Count);
+		Assert.True(SR.GSF_SolitaireGui.PauseScreen.activeSelf && !SR.GSF_SolitaireGui.GameoverScreen.activeSelf);
 	}
 
 	[Fact]
 	public void StatsShowTheDrawModesFiguresAndResetKeepsThemInTheSaveFile()
 	{
 		string folder;
-		using (var play = Deal().Do("drag QS KH", "wait 1"))
+		using (var play = Deal().Do("tap AS", "wait 1"))
 			folder = play.DataFolder;
 
 		using (var play = Deal(folder: folder).Do("tap BtnStatsSolitaire"))
@@ -173,7 +174,7 @@ public class SolitaireTests
 		Assert.True(Shown("PauseScreen") && Gsf.BonusReducerMultiplier == 0);
 		play.Do("key Escape", "tap BtnNotificationSolitaire");
 		Assert.True(!Shown("PauseScreen") && Shown("Notification"));
-		play.Do("key Escape", "drag QS KH", "wait 1", "tap BtnQuitGameNotification");
+		play.Do("key Escape", "tap AS", "wait 1", "tap BtnQuitGameNotification");
 		Assert.True(!Shown("Notification") && Shown("QuitGameNotification"));
 		play.Do("tap BtnQuitGameNotificationClose", "tap BtnQuitGameNotification", "tap BtnHomeMenuQuit");
 		Assert.True(!Shown("QuitGameNotification") && Shown("HomeMenu"));

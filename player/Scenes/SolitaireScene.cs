@@ -377,10 +377,8 @@ public static class SolitaireScene
 		global::Build.Text("GameoverText", gameOver, "You won!", 0, 3, -0.5f);
 		gsf.ScoreGameoverScreen = global::Build.Text("GameoverScore", gameOver, "", 0, 2, -0.5f);
 		gsf.BestGameoverScreen = global::Build.Text("GameoverBest", gameOver, "", 0, 1, -0.5f);
-		Transform playAgain = TagButton("BtnPlaySolitaireGameOverScreen", gameOver, "BtnPlaySolitaireGameOverScreen", "Play again", -3, -2).transform;
-		Transform home = TagButton("BtnHomeMenuGameOver", gameOver, "BtnHomeMenuSolitaire", "Menu", 3, -2).transform;
-		foreach (Transform button in new[] { playAgain, home })
-			button.GetChild(0).gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(() => sr.guiPanelsManager.switchPanel(2));
+		global::Build.Button("BtnPlayAgain", gameOver, "Play again", -3, -2, () => gui.btnPlaySolitare(sr.GSM_Solitaire.noOfCardsToDraw), -0.5f);
+		global::Build.Button("BtnMenu", gameOver, "Menu", 3, -2, gui.BtnHomeMenuSolitaire, -0.5f).onClick.AddListener(() => sr.guiPanelsManager.switchPanel(2));
 
 		sr.guiPanelsManager.panels = new[] { stats.gameObject, options.gameObject, GameObject.Find("GamePanel"), pause.gameObject, gameOver.gameObject };
 		foreach (GameObject screen in new[] { pause.gameObject, options.gameObject, stats.gameObject, deal.gameObject, reset.gameObject, quit.gameObject, gameOver.gameObject })
