@@ -354,23 +354,9 @@ public static class SolitaireScene
 		TagButton("BtnResetStatsNotification", stats, "BtnResetStatsNotification", "Reset", -3, -4.5f);
 		TagButton("BtnResumeStats", stats, "BtnResumeSolitaire", "Close", 3, -4.5f);
 
-		Transform deal = Screen("Notification", -52).transform;
-		gui.Notification = deal.gameObject;
-		global::Build.Text("NotificationText", deal, "Deal a new game?", 0, 2, -0.5f);
-		TagButton("BtnDealSolitaire", deal, "BtnDealSolitaire", "Deal", -3, -1);
-		TagButton("BtnNotificationCloseSolitaire", deal, "BtnNotificationCloseSolitaire", "Cancel", 3, -1);
-
-		Transform reset = Screen("ResetStatsNotification", -54).transform;
-		gui.ResetStatsNotification = reset.gameObject;
-		global::Build.Text("ResetStatsText", reset, "Reset the statistics?", 0, 2, -0.5f);
-		TagButton("BtnResetStatsSolitaire", reset, "BtnResetStatsSolitaire", "Reset", -3, -1);
-		TagButton("BtnResetStatsNotificationClose", reset, "BtnResetStatsNotificationClose", "Cancel", 3, -1);
-
-		Transform quit = Screen("QuitGameNotification", -56).transform;
-		gui.QuitGameNotification = quit.gameObject;
-		global::Build.Text("QuitText", quit, "Quit this game?", 0, 2, -0.5f);
-		TagButton("BtnHomeMenuQuit", quit, "BtnHomeMenuSolitaire", "Quit", -3, -1);
-		TagButton("BtnQuitGameNotificationClose", quit, "BtnQuitGameNotificationClose", "Cancel", 3, -1);
+		gui.Notification = Dialog("Notification", -52, "Deal a new game?", "BtnDealSolitaire", "BtnDealSolitaire", "Deal", "BtnNotificationCloseSolitaire");
+		gui.ResetStatsNotification = Dialog("ResetStatsNotification", -54, "Reset the statistics?", "BtnResetStatsSolitaire", "BtnResetStatsSolitaire", "Reset", "BtnResetStatsNotificationClose");
+		gui.QuitGameNotification = Dialog("QuitGameNotification", -56, "Quit this game?", "BtnHomeMenuQuit", "BtnHomeMenuSolitaire", "Quit", "BtnQuitGameNotificationClose");
 
 		Transform gameOver = Screen("GameoverScreen", -42).transform;
 		gui.GameoverScreen = gameOver.gameObject;
@@ -381,7 +367,7 @@ public static class SolitaireScene
 		global::Build.Button("BtnMenu", gameOver, "Menu", 3, -2, gui.BtnHomeMenuSolitaire, -0.5f).onClick.AddListener(() => sr.guiPanelsManager.switchPanel(2));
 
 		sr.guiPanelsManager.panels = new[] { stats.gameObject, options.gameObject, GameObject.Find("GamePanel"), pause.gameObject, gameOver.gameObject };
-		foreach (GameObject screen in new[] { pause.gameObject, options.gameObject, stats.gameObject, deal.gameObject, reset.gameObject, quit.gameObject, gameOver.gameObject })
+		foreach (GameObject screen in new[] { pause.gameObject, options.gameObject, stats.gameObject, gui.Notification, gui.ResetStatsNotification, gui.QuitGameNotification, gameOver.gameObject })
 			screen.SetActive(false);
 	}
 
@@ -389,6 +375,16 @@ public static class SolitaireScene
 	{
 		oneShows(one.gameObject.AddComponent<parameters>(), other.gameObject);
 		otherShows(other.gameObject.AddComponent<parameters>(), one.gameObject);
+	}
+
+	// A question with a button for yes (its object named yesName, calling yesHandler) and one to cancel.
+	static GameObject Dialog(string name, float z, string question, string yesName, string yesHandler, string yesLabel, string cancelHandler)
+	{
+		Transform dialog = Screen(name, z).transform;
+		global::Build.Text(name + "Text", dialog, question, 0, 2, -0.5f);
+		TagButton(yesName, dialog, yesHandler, yesLabel, -3, -1);
+		TagButton(cancelHandler, dialog, cancelHandler, "Cancel", 3, -1);
+		return dialog.gameObject;
 	}
 
 	// A screen covering the game: a background whose collider keeps touches from what lies behind.
