@@ -28,8 +28,7 @@ public class AnimationsLibrary : MonoBehaviour
 	IEnumerator fade (tk2dBaseSprite sprite, float alpha, float time, bool deactivateWhenClear, System.Func<float, float> easing, System.Action onDone)
 	{
 		Color start = sprite.color;
-		Color end = new Color(start.r, start.g, start.b, alpha);
-		yield return StartCoroutine(tween(time, 0, (float t) => sprite.color = new Color(start.r, start.g, start.b, Mathf.Lerp(start.a, end.a, easing(t)))));
+		yield return StartCoroutine(tween(time, 0, (float t) => sprite.color = new Color(start.r, start.g, start.b, Mathf.Lerp(start.a, alpha, easing(t)))));
 		if (deactivateWhenClear)
 		{
 			sprite.gameObject.SetActive(false);
