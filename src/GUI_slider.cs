@@ -76,6 +76,7 @@ public class GUI_slider : MonoBehaviour
 			slider_target_y_child=slider_target_y.GetChild(0);
 		}
 		
+		calculate_unit_factor();
 	}
 	
 	void Update ()

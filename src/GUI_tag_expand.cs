@@ -70,7 +70,7 @@ public class GUI_tag_expand : MonoBehaviour {
 		GUI_Manager_script = GameObject.Find("3_GUI_MANAGER").GetComponent<GUI_Manager>();
 		self_transform = transform;
 		child_transform = transform.GetChild(0);
-		child_transform.GetComponent<GUI_TAGS>().drag = true;
+		child_transform.GetComponent<GUI_TAGS>().expand = true;
 		// The starting offset sets the clamp used by limited_movement: a child starting at (30,
 		// -20) may move within -30..30 in x and -20..20 in y.
 		movement_radius_x = Mathf.Abs(child_transform.localPosition.x);

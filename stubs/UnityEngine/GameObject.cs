@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine's GameObject: name, tag, layer, activation, components,
-// Find (active objects only), FindGameObjectsWithTag and SendMessage.
+// Stand-in for the Unity engine's GameObject: name, tag, layer, activation, components (their
+// serializable class fields made, as Unity's serializer does), Find (active objects only),
+// FindGameObjectsWithTag and SendMessage.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -99,6 +100,11 @@ namespace UnityEngine
 				if (GetComponent(required.type) == null) AddComponent(required.type);
 			var c = (Component)Activator.CreateInstance(type);
 			c.gameObject = this;
+			// Unity's serializer leaves no serializable class field (a UnityEvent, say) null.
+			foreach (FieldInfo f in SerializedFields(type))
+				if (f.GetValue(c) == null && f.FieldType.IsDefined(typeof(SerializableAttribute), false) && f.FieldType.Assembly != typeof(object).Assembly
+					&& !typeof(Object).IsAssignableFrom(f.FieldType) && f.FieldType.GetConstructor(Type.EmptyTypes) != null)
+					f.SetValue(c, Activator.CreateInstance(f.FieldType));
 			components.Add(c);
 			if (c is MonoBehaviour mb) Engine.behaviours.Add(mb);
 			return c;
