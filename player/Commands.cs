@@ -74,8 +74,17 @@ public static class Commands
 		GameObject go = GameObject.Find(target);
 		if (go == null) throw new ArgumentException("nothing active is named " + target);
 		BoxCollider box = go.GetComponentsInChildren<BoxCollider>().FirstOrDefault(b => b.enabled);
-		Vector3 world = box != null ? box.transform.position + Vector3.Scale(box.transform.lossyScale, box.center) : go.transform.position;
-		return Camera.main.WorldToScreenPoint(world);
+		if (box == null) return Camera.main.WorldToScreenPoint(go.transform.position);
+		Vector3 center = box.transform.position + Vector3.Scale(box.transform.lossyScale, box.center);
+		float height = box.size.y * box.transform.lossyScale.y;
+		// Where another object lies over the centre (a card under the next one), the point is
+		// taken from the part that shows, searching from the top edge down.
+		for (int i = 0; i < 20; i++)
+		{
+			Vector3 screen = Camera.main.WorldToScreenPoint(center + new Vector3(0, height * (0.475f - i * 0.05f), 0));
+			if (Physics.Raycast(Camera.main.ScreenPointToRay(screen), out RaycastHit hit) && hit.collider == box) return screen;
+		}
+		return Camera.main.WorldToScreenPoint(center);
 	}
 
 	/// <summary>What a person would see: each visible sprite, text and mesh, nearest first.</summary>

@@ -39,6 +39,13 @@ public class OldSolitaireTests
 		Assert.Equal(1, Gsf.HiddenDeck.childCount);
 		play.Do("tap BtnShuffleDeck", "wait 1.5");
 		Assert.Equal((24, 1), (Gsf.HiddenDeck.childCount - 1, Gsf.OnScreenDeck.childCount));
+
+		Card queen = Gsf.CardsScripts.First(c => c.name == "QD");
+		GameObject.Find("Scripts_Reference").GetComponent<SR>().CardSpawner.PlaceCard(queen, 1, 0, false);
+		queen.Hidden = false;
+		play.Do("drag JS QD", "wait 1");
+		Assert.Equal(("KH QD JS 10H", "6H"), (Cards(Slot(1, 0)), Cards(Slot(1, 1))));
+		Assert.False(Slot(1, 1).GetChild(1).GetComponent<Card>().Hidden);
 	}
 
 	[Fact]

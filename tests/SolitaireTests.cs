@@ -82,6 +82,16 @@ public class SolitaireTests
 		Assert.Equal("KC KS JC", Cards(Gsm.kingSlots[2]));
 		Assert.Equal("AH 2H", Cards(Gsm.aceSlots[0]));
 		Assert.Equal(350, Gsf.Score);
+
+		foreach ((string name, int column) in new[] { ("10S", 5), ("9D", 5), ("QS", 0) })
+		{
+			CardNew card = Gsm.allCards.Find(c => c.name == name);
+			SR.SlotManager.InsertCardIntoSlot(card, Gsm.kingSlots[column], false);
+			card.selfTransform.localEulerAngles = new Vector3(0, 180, 0);
+		}
+		play.Do("drag JD QS", "wait 1");
+		Assert.Equal(("QS JD 10S 9D", "6D 7H 10H QD"), (Cards(Gsm.kingSlots[0]), Cards(Gsm.kingSlots[5])));
+		Assert.True(FaceUp(Gsm.kingSlots[5].lastChildCard));
 	}
 
 	[Fact]
