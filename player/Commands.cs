@@ -75,7 +75,7 @@ public static class Commands
 		if (go == null) throw new ArgumentException("nothing active is named " + target);
 		BoxCollider box = go.GetComponentsInChildren<BoxCollider>().FirstOrDefault(b => b.enabled);
 		if (box == null) return Camera.main.WorldToScreenPoint(go.transform.position);
-		Vector3 center = box.transform.position + Vector3.Scale(box.transform.lossyScale, box.center);
+		Vector3 center = box.transform.TransformPoint(box.center);
 		float height = box.size.y * box.transform.lossyScale.y;
 		// Where another object lies over the centre (a card under the next one), the point is
 		// taken from the part that shows, searching from the top edge down.

@@ -79,9 +79,7 @@ public class GF : MonoBehaviour
 		Transform parent = target.parent;
 		if (parent == null) return value;
 		if (property == "rotation") return value - parent.eulerAngles;
-		Vector3 offset = value - parent.position;
-		Vector3 scale = parent.lossyScale;
-		return new Vector3(offset.x / scale.x, offset.y / scale.y, offset.z / scale.z);
+		return parent.InverseTransformPoint(value);
 	}
 
 	static Vector3 LocalToWorld (Transform target, Vector3 value, string property)
@@ -89,7 +87,7 @@ public class GF : MonoBehaviour
 		Transform parent = target.parent;
 		if (parent == null) return value;
 		if (property == "rotation") return value + parent.eulerAngles;
-		return parent.position + Vector3.Scale(parent.lossyScale, value);
+		return parent.TransformPoint(value);
 	}
 
 	public void despawn (Transform instance, string pool)

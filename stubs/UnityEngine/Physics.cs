@@ -47,7 +47,7 @@ namespace UnityEngine
 				{
 					if (!(c is BoxCollider box) || !box.enabled) continue;
 					Vector3 scale = go.transform.lossyScale;
-					Vector3 center = go.transform.position + Vector3.Scale(scale, box.center);
+					Vector3 center = go.transform.TransformPoint(box.center);
 					Vector3 half = Vector3.Scale(scale, box.size) / 2;
 					half = new Vector3(Math.Abs(half.x), Math.Abs(half.y), Math.Abs(half.z));
 					if (Enter(origin, direction, center - half, center + half, out float distance) && distance <= maxDistance && distance < hit.distance)

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's Transform. World position = parent's world position + parent's
 // world scale x local position; world rotation is the sum of the local Euler angles (kept, not
-// applied to positions); setting the parent keeps the world position, rotation and scale.
+// applied to positions, nor by TransformPoint); setting the parent keeps the world position,
+// rotation and scale.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -61,9 +62,13 @@ namespace UnityEngine
 
 		public Vector3 position
 		{
-			get { return parentTransform == null ? localPos : parentTransform.position + Vector3.Scale(parentTransform.lossyScale, localPos); }
-			set { localPos = parentTransform == null ? value : Divide(value - parentTransform.position, parentTransform.lossyScale); }
+			get { return parentTransform == null ? localPos : parentTransform.TransformPoint(localPos); }
+			set { localPos = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
 		}
+
+		public Vector3 TransformPoint(Vector3 point) { return position + Vector3.Scale(lossyScale, point); }
+
+		public Vector3 InverseTransformPoint(Vector3 point) { return Divide(point - position, lossyScale); }
 
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
 
