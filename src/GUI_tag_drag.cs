@@ -113,18 +113,18 @@ public class GUI_tag_drag : MonoBehaviour
         F_Slider = false;
         F_Scrollable_Area = false;
         F_Scrollable_Area_and_Slider = false;
-        if (F_Simple) { F_Simple = true; }
-        if (F_Joystick) { F_Joystick = true; }
-        if (F_Expandable_Tabs) { F_Expandable_Tabs = true; }
-        if (F_Expandable_Tabs) { F_Slider = true; }
+        if (funtionality == funtionality_enum.Simple) { F_Simple = true; }
+        if (funtionality == funtionality_enum.Joystick) { F_Joystick = true; }
+        if (funtionality == funtionality_enum.Expandable_Tabs) { F_Expandable_Tabs = true; }
+        if (funtionality == funtionality_enum.Slider) { F_Slider = true; }
         if (funtionality == funtionality_enum.Scrollable_Area) { F_Scrollable_Area = true; }
-        if (funtionality == funtionality_enum.Scrollable_Area) { F_Scrollable_Area_and_Slider = true; }
+        if (funtionality == funtionality_enum.Scrollable_Area_and_Slider) { F_Scrollable_Area_and_Slider = true; }
         D_Horizontal = false;
         D_Vertical = false;
         D_Both = false;
-        if (D_Horizontal) { D_Horizontal = true; }
-        if (D_Vertical) { D_Vertical = true; }
-        if (D_Both) { D_Both = true; }
+        if (direction == direction_enum.Horizontal) { D_Horizontal = true; }
+        if (direction == direction_enum.Vertical) { D_Vertical = true; }
+        if (direction == direction_enum.Both) { D_Both = true; }
     }
 
 
@@ -132,7 +132,6 @@ public class GUI_tag_drag : MonoBehaviour
     {
         SR = GameObject.Find("Scripts_Reference").GetComponent<SR>();
         GUI_tag_scroll_script = GetComponent<GUI_tag_scroll>();
-        child_transform.GetComponent<GUI_TAGS>().drag = true;
         self_transform = transform;
         child_transform = transform.GetChild(0);
         child_transform.GetComponent<GUI_TAGS>().drag = true;

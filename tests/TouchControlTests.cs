@@ -125,6 +125,26 @@ public class TouchControlTests
 	}
 
 	[Fact]
+	public void TagDragKeepsALimitedHorizontalControlOnItsAxisAndWithinItsRadius()
+	{
+		using var play = new Play();
+		GUI_tag_drag knob = null;
+		Engine.Build(() =>
+		{
+			GuiRig.Scripts();
+			knob = GuiRig.Control<GUI_tag_drag>("Knob", 0, 0, 1, 1);
+			knob.child_transform = knob.transform.GetChild(0);
+			knob.direction = GUI_tag_drag.direction_enum.Horizontal;
+			knob.limited_movement = true;
+			knob.movement_radius_x = 1.5f;
+		});
+		Engine.Frame();
+
+		GuiRig.Drag(0, 0, 3, 1);
+		Assert.Equal(new Vector3(1.5f, 0, 0), GuiRig.Child(knob));
+	}
+
+	[Fact]
 	public void TagSliderMirrorsItsHandleOntoTheAreaAndStopsItsGlide()
 	{
 		using var play = new Play();
@@ -134,8 +154,8 @@ public class TouchControlTests
 			GuiRig.Scripts();
 			area = Area(4);
 			GUI_tag_drag handle = GuiRig.Control<GUI_tag_drag>("Handle", 0, -4, 1, 1);
-			handle.child_transform = handle.transform.GetChild(0);
-			handle.movement_radius_x = 5;
+			handle.limited_movement = true;
+			handle.movement_radius_x = 2;
 			GUI_tag_slider slider = handle.gameObject.AddComponent<GUI_tag_slider>();
 			slider.slider_of_1 = area.transform;
 			slider.axis_1 = "x";
@@ -144,10 +164,12 @@ public class TouchControlTests
 		Engine.Frame();
 
 		GuiRig.Drag(0, -4, 1, -4);
-		Assert.Equal(-2, GuiRig.Child(area).x, 3);
+		Assert.Equal(-5, GuiRig.Child(area).x, 3);
+		GuiRig.Drag(1, -4, 4, -4);
+		Assert.Equal(-10, GuiRig.Child(area).x, 3);
 
 		GuiRig.Drag(0, 4, -2, 4);
-		GuiRig.Touch(1, -4, TouchPhase.Began);
+		GuiRig.Touch(2, -4, TouchPhase.Began);
 		float x = GuiRig.Child(area).x;
 		Engine.Run(0.3f);
 		Assert.Equal(x, GuiRig.Child(area).x);
@@ -223,6 +245,10 @@ public class TouchControlTests
 		Assert.Equal(new Vector3(-3, 3, 0), GuiRig.Child(stick));
 		Assert.Equal(new Vector3(2, 0, 0), stick.joystick.GetChild(0).localPosition);
 		Assert.Equal(135, stick.joystick.localEulerAngles.z, 3);
+		GuiRig.Touch(0, 2.5f, TouchPhase.Moved);
+		GuiRig.Touch(0, 3, TouchPhase.Moved);
+		Assert.Equal(0, stick.joystick_helper.position.x, 3);
+		Assert.Equal(2, stick.joystick_helper.position.y, 3);
 
 		GuiRig.Touch(-3, 3, TouchPhase.Ended);
 		Assert.Equal(Vector3.zero, GuiRig.Child(stick));

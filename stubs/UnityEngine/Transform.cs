@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's Transform. World position = parent's world position + parent's
-// world scale x local position; world rotation is the sum of the local Euler angles (kept, not
-// applied to positions, nor by TransformPoint); setting the parent keeps the world position,
-// rotation and scale.
+// world z rotation applied to (parent's world scale x local position); world rotation is the sum
+// of the local Euler angles, of which only z turns positions (TransformPoint and its inverse): the
+// game is 2D and its cards turn on y. Setting the parent keeps the world position, rotation and
+// scale.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -66,9 +67,9 @@ namespace UnityEngine
 			set { localPos = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
 		}
 
-		public Vector3 TransformPoint(Vector3 point) { return position + Vector3.Scale(lossyScale, point); }
+		public Vector3 TransformPoint(Vector3 point) { return position + TurnZ(Vector3.Scale(lossyScale, point), eulerAngles.z); }
 
-		public Vector3 InverseTransformPoint(Vector3 point) { return Divide(point - position, lossyScale); }
+		public Vector3 InverseTransformPoint(Vector3 point) { return Divide(TurnZ(point - position, -eulerAngles.z), lossyScale); }
 
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
 
@@ -95,6 +96,13 @@ namespace UnityEngine
 		{
 			a %= 360f;
 			return a < 0 ? a + 360f : a;
+		}
+
+		static Vector3 TurnZ(Vector3 v, float degrees)
+		{
+			if (degrees == 0) return v;
+			double rad = degrees * System.Math.PI / 180, cos = System.Math.Cos(rad), sin = System.Math.Sin(rad);
+			return new Vector3((float)(v.x * cos - v.y * sin), (float)(v.x * sin + v.y * cos), v.z);
 		}
 
 		static Vector3 Divide(Vector3 a, Vector3 b)
