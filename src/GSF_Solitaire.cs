@@ -746,6 +746,19 @@ public class GSF_Solitaire: MonoBehaviour
 			}
 		}
 
+		if(SR.GSM_Solitaire.noOfCardsToDraw == 1 && Score > BestScore)
+		{
+			BestScore = Score;
+		}
+
+		if(SR.GSM_Solitaire.noOfCardsToDraw == 3 && Score > BestScoreSecondMode)
+		{
+			BestScoreSecondMode = Score;
+		}
+
+		ScoreGameoverScreen.text = SR.GF_script.FormattedNumber(Score);
+		BestGameoverScreen.text = SR.GF_script.FormattedNumber(SR.GSM_Solitaire.noOfCardsToDraw == 3 ? BestScoreSecondMode : BestScore);
+
 		SaveValues();
 
 		noOfGamesWon++;

@@ -104,7 +104,7 @@ public void initiate(string btn_name,Transform btn_transform = null){
 		}
 
 		if(btn_name=="BtnPlaySolitaire"){
-			SR.GSF_SolitaireGui.StartCoroutine(SR.GSF_SolitaireGui.BtnPlaySolitaire(BtnScript.index));
+			SR.GSF_SolitaireGui.btnPlaySolitare(BtnScript.index);
 		}
 
 		if(btn_name=="BtnResumeSolitaire"){

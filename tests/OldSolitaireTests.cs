@@ -66,6 +66,7 @@ public class OldSolitaireTests
 		Assert.All(Enumerable.Range(2, 4), i => Assert.Equal(14, Slot(0, i).childCount));
 		Assert.True(GameObject.Find("Scripts_Reference").GetComponent<SR>().GSF_SolitaireGui.GameoverScreen.activeSelf);
 		Assert.Equal((1, 1, 0), (Gsf.GamesPlayed, Gsf.Wins, Gsf.Losses));
+		Assert.Equal((1350, "1,350"), (Gsf.BestScore, GameObject.Find("GameoverBest").GetComponent<tk2dTextMesh>().text));
 		Assert.Contains("achievement: ACHIEVEMENT_ID_SOLITAIRE_BEGINNER", play.Printed);
 	}
 }

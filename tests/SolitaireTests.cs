@@ -108,10 +108,9 @@ public class SolitaireTests
 		Assert.Contains("You Did'nt Made A Move Yet", play.Printed);
 	}
 
-	[Fact]
-	public void LastCardHomeFinishesTheGameAndCountsTheWin()
+	// Lays every card but the king of spades home, then taps it home too.
+	static Play Win(Play play)
 	{
-		using var play = Deal();
 		foreach (CardNew card in Gsm.allCards.OrderBy(c => c.cardIndex).ToList())
 		{
 			int suit = "hearts diamonds clubs spades".Split(' ').ToList().IndexOf(card.cardType);
@@ -119,18 +118,31 @@ public class SolitaireTests
 			SR.SlotManager.InsertCardIntoSlot(card, slot, false);
 		}
 		Gsm.allCards.ForEach(c => c.selfTransform.localEulerAngles = new Vector3(0, 180, 0));
+		return play.Do("tap KS", "wait 2");
+	}
 
-		play.Do("tap KS", "wait 2");
+	[Fact]
+	public void LastCardHomeFinishesTheGameAndCountsTheWin()
+	{
+		string folder;
+		using (var play = Win(Deal()))
+		{
+			Assert.All(Gsm.aceSlots, s => Assert.Equal(13, s.allChildCards.Count));
+			Assert.True(SR.GSF_SolitaireGui.GameoverScreen.activeSelf);
+			Assert.Equal((1, 1, 0, 1, 1), (Gsf.GamesPlayed, Gsf.Wins, Gsf.Losses, Gsf.CurrentStreak, Gsf.BestStreak));
+			Assert.Equal((3600, 3600, 0), (Gsf.Score, Gsf.BestScore, Gsf.BestScoreSecondMode));
+			Assert.Equal(("3,600", "3,600"), (Text("GameoverScore"), Text("GameoverBest")));
+			Assert.Contains("GameComplete", play.Printed);
+			Assert.Contains("achievement: ACHIEVEMENT_ID_SOLITAIRE_BEGINNER", play.Printed);
 
-		Assert.All(Gsm.aceSlots, s => Assert.Equal(13, s.allChildCards.Count));
-		Assert.True(SR.GSF_SolitaireGui.GameoverScreen.activeSelf);
-		Assert.Equal((1, 1, 0, 1, 1), (Gsf.GamesPlayed, Gsf.Wins, Gsf.Losses, Gsf.CurrentStreak, Gsf.BestStreak));
-		Assert.Contains("GameComplete", play.Printed);
-		Assert.Contains("achievement: ACHIEVEMENT_ID_SOLITAIRE_BEGINNER", play.Printed);
-
-		play.Do("tap BtnPlayAgain", "wait 2", "tap BtnPauseSolitaire");
-		Assert.Equal(7, Gsm.kingSlots[6].allChildCards.Count);
-		Assert.True(SR.GSF_SolitaireGui.PauseScreen.activeSelf && !SR.GSF_SolitaireGui.GameoverScreen.activeSelf);
+			play.Do("tap BtnPlayAgain", "wait 2", "tap BtnStatsSolitaire");
+			Assert.Equal(7, Gsm.kingSlots[6].allChildCards.Count);
+			Assert.True(SR.GSF_SolitaireGui.StatsScreen.activeSelf && !SR.GSF_SolitaireGui.GameoverScreen.activeSelf);
+			Assert.Equal("3,600", Text("Bestscore"));
+			folder = play.DataFolder;
+		}
+		using (Deal(folder: folder).Do("tap BtnStatsSolitaire"))
+			Assert.Equal("3,600", Text("Bestscore"));
 	}
 
 	[Fact]
@@ -180,7 +192,11 @@ public class SolitaireTests
 	[Fact]
 	public void ScreensOpenAndCloseAndTheBackButtonLeavesForHome()
 	{
-		using var play = Deal().Do("tap BtnPauseSolitaire");
+		using var play = Win(Deal()).Do("key Escape").Seed(13).Do("tap BtnPlaySolitaire1", "wait 2");
+		Assert.True(!Shown("GameoverScreen") && !Shown("HomeMenu"));
+		Assert.Equal(7, Gsm.kingSlots[6].allChildCards.Count);
+
+		play.Do("tap BtnPauseSolitaire");
 		Assert.True(Shown("PauseScreen") && Gsf.BonusReducerMultiplier == 0);
 		play.Do("key Escape", "tap BtnNotificationSolitaire");
 		Assert.True(!Shown("PauseScreen") && Shown("Notification"));

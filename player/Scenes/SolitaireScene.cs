@@ -358,7 +358,7 @@ public static class SolitaireScene
 		gui.ResetStatsNotification = Dialog("ResetStatsNotification", -54, "Reset the statistics?", "BtnResetStatsSolitaire", "BtnResetStatsSolitaire", "Reset", "BtnResetStatsNotificationClose");
 		gui.QuitGameNotification = Dialog("QuitGameNotification", -56, "Quit this game?", "BtnHomeMenuQuit", "BtnHomeMenuSolitaire", "Quit", "BtnQuitGameNotificationClose");
 
-		Transform gameOver = Screen("GameoverScreen", -42).transform;
+		Transform gameOver = Screen("GameoverScreen", -38).transform;
 		gui.GameoverScreen = gameOver.gameObject;
 		global::Build.Text("GameoverText", gameOver, "You won!", 0, 3, -0.5f);
 		gsf.ScoreGameoverScreen = global::Build.Text("GameoverScore", gameOver, "", 0, 2, -0.5f);
