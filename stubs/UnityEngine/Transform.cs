@@ -101,8 +101,8 @@ namespace UnityEngine
 		static Vector3 TurnZ(Vector3 v, float degrees)
 		{
 			if (degrees == 0) return v;
-			double rad = degrees * System.Math.PI / 180, cos = System.Math.Cos(rad), sin = System.Math.Sin(rad);
-			return new Vector3((float)(v.x * cos - v.y * sin), (float)(v.x * sin + v.y * cos), v.z);
+			float cos = Mathf.Cos(degrees * Mathf.Deg2Rad), sin = Mathf.Sin(degrees * Mathf.Deg2Rad);
+			return new Vector3(v.x * cos - v.y * sin, v.x * sin + v.y * cos, v.z);
 		}
 
 		static Vector3 Divide(Vector3 a, Vector3 b)
