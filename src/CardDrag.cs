@@ -65,7 +65,7 @@ public class CardDrag : MonoBehaviour
                     {             // if the finger moves
                         finger_moved(touch.position);                 // sends the finger position to the finger_moved function
                     }
-                    if (touch.phase == TouchPhase.Ended)
+                    if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                     {            // if the finger is no longer touching
                         finger_lifted(touch.position);              // send the finger position to the finger_lifted function
                     }

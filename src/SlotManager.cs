@@ -92,7 +92,7 @@ public class SlotManager : MonoBehaviour
             }
             // Only a card drawn from the closed deck turns to 180 degrees, the face-up angle, and
             // gets the HideCardBack callback.
-            if (previousSlot.closedDeckSlot)
+            if (previousSlot != null && previousSlot.closedDeckSlot)
             {
                 SR.GF_script.AnimatePosition(CardNew.selfTransform, CardNew.selfTransform.localEulerAngles, new Vector3(0, 180, 0), animTime, "Rotation", true, "Linear", 0, "HideCardBack");
             }

@@ -27,7 +27,7 @@ public class multi_functional : MonoBehaviour {
 	}
 
 
-	void OntTriggerStay (Collider other) {
+	void OnTriggerStay (Collider other) {
 
 		parent_transform.Translate(0,0,0.1f);
 		child_transform.localScale-=new Vector3(0,0,-0.1f);
@@ -80,7 +80,7 @@ public class multi_functional : MonoBehaviour {
 
 			if (self_transform.localPosition.z < -1) {
 			
-				self_transform.localPosition += new Vector3(0,0,distance_covered);
+				self_transform.localPosition += new Vector3(0,0,(close_up_distance/time_for_covering_distance) * Time.deltaTime);
 
 			}
 
@@ -90,7 +90,7 @@ public class multi_functional : MonoBehaviour {
 
 		if (self_transform.localPosition.z < -1) {
 			
-			self_transform.localPosition += new Vector3(0,0,distance_covered);
+			self_transform.localPosition += new Vector3(0,0,close_up_distance - distance_covered);
 			
 		}
 

@@ -60,12 +60,13 @@ public string[] string_to_string_array(string text,string seperator){
 	
 	for(int i=0;i<text.Length;i++){
 		
-		if(text.Substring(i,1)!=seperator){
+		if(i+seperator.Length>text.Length || text.Substring(i,seperator.Length)!=seperator){
 			temp_text += text.Substring(i,1);
 		}else{
 			text_array[text_array_index] = temp_text;
 			text_array_index += 1;
 			temp_text = string.Empty;
+			i += seperator.Length-1;
 		}
 	}
 	

@@ -57,6 +57,7 @@ public class ComponentTests
 		Assert.Equal(2, text.find_no_of_slots("1;;2;;", ";;"));
 		Assert.Equal(407, text.string_to_int("407"));
 		Assert.Equal(new[] { "a", "bc", "d" }, text.string_to_string_array("a,bc,d,", ","));
+		Assert.Equal(new[] { "1", "2" }, text.string_to_string_array("1;;2;;", ";;"));
 		Assert.Equal("Hello World", text.all_first_letters_capital("hELLO wORLD"));
 		Assert.Equal(("Solitaire", "X"), (text.first_letter_capital("solitaire"), text.first_letter_capital("x")));
 	}

@@ -117,11 +117,15 @@ public class EffectsTests
 
 		cam.SendMessage("OnCollisionEnter", new Collision());
 		Engine.Run(3);
-		Assert.InRange(cam.transform.localPosition.z, -1, 0);
+		Assert.Equal(-3.8f, cam.transform.localPosition.z, 3);
 		Assert.Equal(-3, cam.transform.parent.localPosition.z, 3);
 		Engine.Run(1.2f);
 		Assert.Equal(-2.9f, cam.transform.parent.localPosition.z, 3);
 		Assert.Equal(1.1f, cam.transform.GetChild(0).localScale.z, 3);
+
+		cam.SendMessage("OnTriggerStay");
+		Assert.Equal(-2.8f, cam.transform.parent.localPosition.z, 3);
+		Assert.Equal(1.2f, cam.transform.GetChild(0).localScale.z, 3);
 	}
 
 	[Fact]
