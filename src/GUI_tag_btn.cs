@@ -125,6 +125,7 @@ public class GUI_tag_btn : MonoBehaviour
         if (!mouse_held_down)
         {
             this.mouse_held_down = true;
+            this.finger_id = finger_id_;
             if (this.operate_on == operate_on_enum.Click) { this.recorded_time = Time.realtimeSinceStartup; }
             //______________FINGER_DOWN_FUNCTION
             if (operate_on == operate_on_enum.Finger_Down) { 

@@ -248,6 +248,7 @@ public class GUI_tag_drag : MonoBehaviour
                 GUI_tag_scroll_script.stop_scroll();
             }
             mouse_held_down = true;
+            finger_id = finger_id_;
             finger_recorded_position = finger_position;
             child_transform_recorded_position = child_transform.localPosition;
             if (F_Expandable_Tabs)

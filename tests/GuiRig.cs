@@ -39,9 +39,9 @@ public static class GuiRig
 
 	public static void Drag(float x, float y, float toX, float toY) { Commands.Run("drag " + At(x, y) + " " + At(toX, toY)); }
 
-	public static void Touch(float x, float y, TouchPhase phase)
+	public static void Touch(float x, float y, TouchPhase phase, int finger = 0)
 	{
-		Input.SetTouch(new Vector2(400 + 40 * x, 240 + 40 * y), phase);
+		Input.SetTouch(new Vector2(400 + 40 * x, 240 + 40 * y), phase, finger);
 		Engine.Frame();
 	}
 

@@ -31,7 +31,7 @@ public class TouchControlTests
 	}
 
 	[Fact]
-	public void ButtonFiresItsReceiverOnceOnFingerUpAndNotWhenTheFingerSlidesOff()
+	public void ButtonFiresItsReceiverOnceOnFingerUpOfAnyFingerAndNotWhenTheFingerSlidesOff()
 	{
 		using var play = new Play();
 		ButtonScene((0, Mode.Finger_Up));
@@ -44,6 +44,10 @@ public class TouchControlTests
 		Engine.Run(0.5f);
 		GuiRig.Drag(0, 0, 6, 0);
 		Assert.False(panel.activeSelf);
+
+		GuiRig.Touch(0, 0, TouchPhase.Began, 1);
+		GuiRig.Touch(0, 0, TouchPhase.Ended, 1);
+		Assert.True(panel.activeSelf);
 	}
 
 	[Fact]
@@ -125,7 +129,7 @@ public class TouchControlTests
 	}
 
 	[Fact]
-	public void TagDragKeepsALimitedHorizontalControlOnItsAxisAndWithinItsRadius()
+	public void TagDragKeepsALimitedHorizontalControlOnItsAxisAndWithinItsRadiusForAnyFinger()
 	{
 		using var play = new Play();
 		GUI_tag_drag knob = null;
@@ -142,6 +146,9 @@ public class TouchControlTests
 
 		GuiRig.Drag(0, 0, 3, 1);
 		Assert.Equal(new Vector3(1.5f, 0, 0), GuiRig.Child(knob));
+		GuiRig.Touch(1.5f, 0, TouchPhase.Began, 1);
+		GuiRig.Touch(-3, 0, TouchPhase.Moved, 1);
+		Assert.Equal(new Vector3(-1.5f, 0, 0), GuiRig.Child(knob));
 	}
 
 	[Fact]

@@ -49,10 +49,10 @@ namespace UnityEngine
 			throw new ArgumentException("Input Key named: " + name + " is unknown");
 		}
 
-		/// <summary>Host side: the one touch of the next frame (finger 0).</summary>
-		public static void SetTouch(Vector2 position, TouchPhase phase)
+		/// <summary>Host side: the one touch of the next frame (finger 0 unless given).</summary>
+		public static void SetTouch(Vector2 position, TouchPhase phase, int fingerId = 0)
 		{
-			current = new[] { new Touch { fingerId = 0, position = position, phase = phase } };
+			current = new[] { new Touch { fingerId = fingerId, position = position, phase = phase } };
 		}
 
 		/// <summary>Host side: the key goes down and up in the next frame.</summary>
