@@ -281,11 +281,11 @@ public class GUI_tag_drag : MonoBehaviour
         child_transform.localPosition = new Vector3(temp_x, temp_y, child_transform.localPosition.z);
         if (F_Joystick)
         {
-            joystick.GetChild(0).localPosition = new Vector3(Vector3.Distance(self_transform.localPosition, child_transform.localPosition), 0, 0);
+            joystick.GetChild(0).localPosition = new Vector3(Vector3.Distance(Vector3.zero, child_transform.localPosition), 0, 0);
             if (joystick.GetChild(0).localPosition.x > radius) { joystick.GetChild(0).localPosition = new Vector3(radius, 0, 0); }
             joystick_helper.position = joystick.GetChild(0).position;    // START//JOY_CONTROL_ORIENTATON
 
-            temp_1 = new Vector2(self_transform.localPosition.x, self_transform.localPosition.y);
+            temp_1 = new Vector2(0, 0);
             temp_2 = new Vector2(child_transform.localPosition.x, child_transform.localPosition.y);
             swipe_angle = Mathf.Atan2(temp_2.y - temp_1.y, temp_2.x - temp_1.x) * 180 / Mathf.PI;
             if (swipe_angle < 0) { swipe_angle = swipe_angle + 360; }

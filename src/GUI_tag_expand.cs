@@ -132,12 +132,12 @@ public class GUI_tag_expand : MonoBehaviour {
 		
 		// The joystick's first child is pushed out along its local x by that distance only while
 		// it is under radius; beyond that the last value stays.
-		if(Vector3.Distance(self_transform.localPosition, child_transform.localPosition) < radius){
-			joystick.GetChild(0).localPosition = new Vector3(Vector3.Distance(self_transform.localPosition, child_transform.localPosition), 0, 0);
+		if(Vector3.Distance(Vector3.zero, child_transform.localPosition) < radius){
+			joystick.GetChild(0).localPosition = new Vector3(Vector3.Distance(Vector3.zero, child_transform.localPosition), 0, 0);
 		}
 		
 		if(joystick_controller){				
-			Vector2 center 		= new Vector2(self_transform.localPosition.x, self_transform.localPosition.y);
+			Vector2 center 		= new Vector2(0, 0);
 			Vector2 targetPos 	= new Vector2(child_transform.localPosition.x, child_transform.localPosition.y); 	
 			
 			// Calculate the angle	

@@ -214,7 +214,7 @@ public class TouchControlTests
 		Engine.Build(() =>
 		{
 			GuiRig.Scripts();
-			expand = GuiRig.Control<GUI_tag_expand>("Expand", 0, 0, 1, 1);
+			expand = GuiRig.Control<GUI_tag_expand>("Expand", 3, -1, 1, 1, Build.Obj("Pad", null, -3, 1).transform);
 			expand.transform.GetChild(0).localPosition = new Vector3(2, 1, 0);
 			expand.transform.GetChild(0).gameObject.AddComponent<tk2dTiledSprite>();
 			expand.limited_movement = true;
@@ -232,18 +232,26 @@ public class TouchControlTests
 	}
 
 	[Fact]
-	public void JoystickFollowsTheFingerWithinItsRadiusTurnsTowardItAndCentresOnRelease()
+	public void JoysticksFollowTheFingerWithinTheirRadiusTurnTowardItAndCentreOnRelease()
 	{
 		using var play = new Play();
 		GUI_joystick stick = null;
+		GUI_tag_drag knob = null;
 		Engine.Build(() =>
 		{
 			GuiRig.Scripts();
-			stick = GuiRig.Control<GUI_joystick>("Stick", 0, 0, 2, 2);
+			Transform pad = Build.Obj("Pad", null, -2, -1).transform; // both sticks off their parent's origin
+			stick = GuiRig.Control<GUI_joystick>("Stick", 2, 1, 2, 2, pad);
 			stick.radius = 2;
 			stick.joystick = Build.Obj("Arrow").transform;
 			Build.Obj("ArrowTip", stick.joystick);
 			stick.joystick_helper = Build.Obj("Helper").transform;
+			knob = GuiRig.Control<GUI_tag_drag>("Knob", 8, 1, 2, 2, pad);
+			knob.funtionality = GUI_tag_drag.funtionality_enum.Joystick;
+			knob.radius = 2;
+			knob.joystick = Build.Obj("KnobArrow").transform;
+			Build.Obj("KnobArrowTip", knob.joystick);
+			knob.joystick_helper = Build.Obj("KnobHelper").transform;
 		});
 		Engine.Frame();
 
@@ -260,6 +268,11 @@ public class TouchControlTests
 		GuiRig.Touch(-3, 3, TouchPhase.Ended);
 		Assert.Equal(Vector3.zero, GuiRig.Child(stick));
 		Assert.Equal(Vector3.zero, stick.joystick.GetChild(0).localPosition);
+
+		GuiRig.Touch(6, 0, TouchPhase.Began);
+		GuiRig.Touch(6, 1.5f, TouchPhase.Moved);
+		Assert.Equal(new Vector3(1.5f, 0, 0), knob.joystick.GetChild(0).localPosition);
+		Assert.Equal(90, knob.joystick.localEulerAngles.z, 3);
 	}
 
 	[Fact]
