@@ -116,6 +116,8 @@ public class GUI_scrollable_area : MonoBehaviour
 			mouse_held_down=true;
 			finger_id=finger_id_local;
 			finger_recorded_position=finger_position;
+			finger_recorded_position_for_swipe=finger_position;
+			finger_delta_position=Vector3.zero;
 			child_transform_recorded_position=child_transform.localPosition;
 		}
 	}

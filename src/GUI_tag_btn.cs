@@ -126,6 +126,8 @@ public class GUI_tag_btn : MonoBehaviour
         {
             this.mouse_held_down = true;
             this.finger_id = finger_id_;
+            this.finger_recorded_position = finger_position;
+            this.finger_delta_position = Vector3.zero;
             if (this.operate_on == operate_on_enum.Click) { this.recorded_time = Time.realtimeSinceStartup; }
             //______________FINGER_DOWN_FUNCTION
             if (operate_on == operate_on_enum.Finger_Down) { 

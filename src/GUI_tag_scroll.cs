@@ -48,6 +48,8 @@ public class GUI_tag_scroll : MonoBehaviour {
 		if(!mouse_held_down){
 			mouse_held_down = true;
 			this.finger_id = finger_id;
+			finger_recorded_position = finger_position;
+			finger_delta_position = Vector3.zero;
 			StopCoroutine("scroll");
 		}
 	}

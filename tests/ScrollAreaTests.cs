@@ -65,4 +65,65 @@ public class ScrollAreaTests
 		Assert.Equal(3, GuiRig.Child(bar).x, 3);
 		Assert.Equal(-12, GuiRig.Child(area).x, 3);
 	}
+
+	[Theory]
+	[InlineData(GUI_scrollable_area.direction_enum.Horizontal)]
+	[InlineData(GUI_scrollable_area.direction_enum.Both)]
+	public void AreaGlidesOnlyFromASwipe(GUI_scrollable_area.direction_enum direction)
+	{
+		using var play = new Play();
+		GUI_scrollable_area area = null;
+		Engine.Build(() =>
+		{
+			GuiRig.Scripts();
+			area = GuiRig.Control<GUI_scrollable_area>("List", 0, 0, 40, 12);
+			area.direction = direction;
+			area.x_limit = -10;
+			area.y_limit = 10;
+			area.enable_swipe = true;
+		});
+		Engine.Frame();
+		Swipes(area);
+	}
+
+	[Theory]
+	[InlineData(GUI_scrollable_area_and_slider.direction_enum.Horizontal)]
+	[InlineData(GUI_scrollable_area_and_slider.direction_enum.Both)]
+	public void AreaAndSliderGlidesOnlyFromASwipe(GUI_scrollable_area_and_slider.direction_enum direction)
+	{
+		using var play = new Play();
+		GUI_scrollable_area_and_slider area = null;
+		Engine.Build(() =>
+		{
+			GuiRig.Scripts();
+			area = GuiRig.Control<GUI_scrollable_area_and_slider>("List", 0, 0, 40, 12);
+			area.direction = direction;
+			area.x_limit = -10;
+			area.y_limit = 10;
+			area.enable_swipe = true;
+			GUI_slider bar = GuiRig.Control<GUI_slider>("Bar", 0, -8, 1, 1); // one bar for both axes
+			bar.transform.GetChild(0).gameObject.AddComponent<tk2dTiledSprite>();
+			bar.slider_bg = Build.Obj("BarBG", bar.transform).transform;
+			bar.slider_bg.gameObject.AddComponent<tk2dTiledSprite>().dimensions = new Vector2(160, 160);
+			area.slider_target_x = area.slider_target_y = bar.transform;
+			bar.slider_target_x = bar.slider_target_y = area.transform;
+		});
+		Engine.Frame();
+		Swipes(area);
+	}
+
+	// A touch with one short move (too slow to swipe), a swipe to the left, then a tap.
+	static void Swipes(Component area)
+	{
+		GuiRig.Touch(0, 0, TouchPhase.Began);
+		GuiRig.Touch(-0.125f, 0, TouchPhase.Moved);
+		GuiRig.Touch(-0.125f, 0, TouchPhase.Ended);
+		Engine.Run(2.1f);
+		Assert.Equal(new Vector3(-0.125f, 0, 0), GuiRig.Child(area));
+		GuiRig.Drag(0, 0, -2, 0);
+		Engine.Run(2.1f);
+		Commands.Run("tap 400 240");
+		Engine.Run(2.1f);
+		Assert.Equal(new Vector3(-4.625f, 0, 0), GuiRig.Child(area));
+	}
 }

@@ -86,7 +86,14 @@ public class TouchControlTests
 
 		GuiRig.Drag(-1.5f, -4, 1.5f, -4);
 		Assert.True(panel.activeSelf);
-		Assert.Equal("right", GameObject.Find("BtnSwipe").GetComponent<GUI_tag_btn>().swipe_direction);
+		GUI_tag_btn swipe = GameObject.Find("BtnSwipe").GetComponent<GUI_tag_btn>();
+		Assert.Equal("right", swipe.swipe_direction);
+		GuiRig.Touch(0.5f, -4, TouchPhase.Began);
+		GuiRig.Touch(1, -4, TouchPhase.Moved);
+		GuiRig.Touch(1, -4, TouchPhase.Ended);
+		Assert.Equal("right", swipe.swipe_direction);
+		Commands.Run("tap 400 80");
+		Assert.Equal("Swipe Was Too Slow", swipe.swipe_direction);
 	}
 
 	// A scrollable GUI_tag_drag with a GUI_tag_scroll (child_transform set as the inspector has it).
@@ -102,7 +109,7 @@ public class TouchControlTests
 	}
 
 	[Fact]
-	public void TagDragMovesTheChildWithinItsLimitsAndTagScrollGlidesItOn()
+	public void TagDragMovesTheChildWithinItsLimitsAndTagScrollGlidesItOnByItsLastMoveOnly()
 	{
 		using var play = new Play();
 		GUI_tag_drag area = null;
@@ -124,6 +131,14 @@ public class TouchControlTests
 		Assert.Equal(x, GuiRig.Child(area).x);
 
 		GuiRig.Touch(6, -1, TouchPhase.Ended);
+		Engine.Run(0.3f);
+		Assert.Equal(x, GuiRig.Child(area).x);
+		GuiRig.Touch(0, 0, TouchPhase.Began);
+		GuiRig.Touch(-0.25f, 0, TouchPhase.Moved);
+		GuiRig.Touch(-0.25f, 0, TouchPhase.Ended);
+		Engine.Run(0.3f);
+		Assert.InRange(GuiRig.Child(area).x, x - 1.5f, x - 0.5f);
+
 		GuiRig.Drag(6, -1, -6, 4);
 		Assert.Equal(new Vector3(-6, 3, 0), GuiRig.Child(area));
 	}
