@@ -217,26 +217,27 @@ public class GUI_scrollable_area : MonoBehaviour
 			}
 			
 			
+			animate_to=child_transform.localPosition;
 			if(horizontal)
 			{
 				if(swipe_direction=="right")
 				{
-					animate_to=new Vector3(child_transform.localPosition.x+swipe_intensity,0,0);
+					animate_to=new Vector3(child_transform.localPosition.x+swipe_intensity,child_transform.localPosition.y,0);
 				}
 				if(swipe_direction=="left")
 				{
-					animate_to=new Vector3(child_transform.localPosition.x-swipe_intensity,0,0);
+					animate_to=new Vector3(child_transform.localPosition.x-swipe_intensity,child_transform.localPosition.y,0);
 				}
 			}
 			if(vertical)
 			{
 				if(swipe_direction=="up")
 				{
-					animate_to=new Vector3(0,child_transform.localPosition.y+swipe_intensity,0);
+					animate_to=new Vector3(child_transform.localPosition.x,child_transform.localPosition.y+swipe_intensity,0);
 				}
 				if(swipe_direction=="down")
 				{
-					animate_to=new Vector3(0,child_transform.localPosition.y-swipe_intensity,0);
+					animate_to=new Vector3(child_transform.localPosition.x,child_transform.localPosition.y-swipe_intensity,0);
 				}
 			}
 			

@@ -67,9 +67,9 @@ public class ScrollAreaTests
 	}
 
 	[Theory]
-	[InlineData(GUI_scrollable_area.direction_enum.Horizontal)]
-	[InlineData(GUI_scrollable_area.direction_enum.Both)]
-	public void AreaGlidesOnlyFromASwipe(GUI_scrollable_area.direction_enum direction)
+	[InlineData(GUI_scrollable_area.direction_enum.Horizontal, 0)]
+	[InlineData(GUI_scrollable_area.direction_enum.Both, 4.5f)]
+	public void AreaGlidesOnlyFromASwipeAlongItsAxes(GUI_scrollable_area.direction_enum direction, float y)
 	{
 		using var play = new Play();
 		GUI_scrollable_area area = null;
@@ -83,13 +83,13 @@ public class ScrollAreaTests
 			area.enable_swipe = true;
 		});
 		Engine.Frame();
-		Swipes(area);
+		Swipes(area, y);
 	}
 
 	[Theory]
-	[InlineData(GUI_scrollable_area_and_slider.direction_enum.Horizontal)]
-	[InlineData(GUI_scrollable_area_and_slider.direction_enum.Both)]
-	public void AreaAndSliderGlidesOnlyFromASwipe(GUI_scrollable_area_and_slider.direction_enum direction)
+	[InlineData(GUI_scrollable_area_and_slider.direction_enum.Horizontal, 0)]
+	[InlineData(GUI_scrollable_area_and_slider.direction_enum.Both, 4.5f)]
+	public void AreaAndSliderGlidesOnlyFromASwipeAlongItsAxes(GUI_scrollable_area_and_slider.direction_enum direction, float y)
 	{
 		using var play = new Play();
 		GUI_scrollable_area_and_slider area = null;
@@ -109,21 +109,24 @@ public class ScrollAreaTests
 			bar.slider_target_x = bar.slider_target_y = area.transform;
 		});
 		Engine.Frame();
-		Swipes(area);
+		Swipes(area, y);
 	}
 
-	// A touch with one short move (too slow to swipe), a swipe to the left, then a tap.
-	static void Swipes(Component area)
+	// A touch with one short move (too slow to swipe), a swipe up (to y where the area scrolls up),
+	// a swipe to the left, then a tap.
+	static void Swipes(Component area, float y)
 	{
 		GuiRig.Touch(0, 0, TouchPhase.Began);
 		GuiRig.Touch(-0.125f, 0, TouchPhase.Moved);
 		GuiRig.Touch(-0.125f, 0, TouchPhase.Ended);
 		Engine.Run(2.1f);
-		Assert.Equal(new Vector3(-0.125f, 0, 0), GuiRig.Child(area));
+		GuiRig.Drag(0, 0, 0, 2);
+		Engine.Run(2.1f);
+		Assert.Equal(new Vector3(-0.125f, y, 0), GuiRig.Child(area));
 		GuiRig.Drag(0, 0, -2, 0);
 		Engine.Run(2.1f);
 		Commands.Run("tap 400 240");
 		Engine.Run(2.1f);
-		Assert.Equal(new Vector3(-4.625f, 0, 0), GuiRig.Child(area));
+		Assert.Equal(new Vector3(-4.625f, y, 0), GuiRig.Child(area));
 	}
 }
