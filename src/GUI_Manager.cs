@@ -65,7 +65,7 @@ void Update () {
 				mouse_held_down = true;
 			}
 			
-			if(touch.phase == TouchPhase.Ended){
+			if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled){
 				mouse_held_down = false;
 			}
 		

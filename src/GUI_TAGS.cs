@@ -144,7 +144,7 @@ if(mouse_held_down){
 			touch = Input.touches[i];			
 		
 			if(touch.fingerId == finger_id){
-				if(touch.phase == TouchPhase.Ended){
+				if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled){
 					finger_lifted();		
 				}
 			}

@@ -68,12 +68,13 @@ public class GUI_tag_snap : MonoBehaviour {
 	}
 	
 	void Update () {
-		// Only release is watched; the position used is the one given to finger_touched.
+		// Only release (or a cancelled touch) is watched; the position used is the one given to
+		// finger_touched.
 		if(mouse_held_down){
             for (int i = 0; i < Input.touchCount; ++i) {
                 touch = Input.touches[i];
                 if (touch.fingerId == finger_id) {
-                    if (touch.phase == TouchPhase.Ended) {
+                    if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
                         finger_lifted();
 					}
 				}

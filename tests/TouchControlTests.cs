@@ -198,7 +198,7 @@ public class TouchControlTests
 	}
 
 	[Fact]
-	public void TagSnapMovesItsTargetTowardTheFingerUntilItLifts()
+	public void TagSnapMovesItsTargetTowardTheFingerUntilItLiftsOrItsTouchIsCancelled()
 	{
 		using var play = new Play();
 		Transform marker = null;
@@ -219,6 +219,15 @@ public class TouchControlTests
 		GuiRig.Touch(-3, 0, TouchPhase.Ended);
 		Engine.Run(0.3f);
 		Assert.Equal(1.5f, marker.position.x, 3);
+
+		GuiRig.Touch(-3, 0, TouchPhase.Began);
+		GuiRig.Touch(-3, 0, TouchPhase.Canceled);
+		float x = marker.position.x;
+		Engine.Run(0.3f);
+		Assert.Equal(x, marker.position.x);
+		GuiRig.Touch(3, 0, TouchPhase.Began);
+		Engine.Run(1);
+		Assert.Equal(3, marker.position.x, 3);
 	}
 
 	[Fact]
