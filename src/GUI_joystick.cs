@@ -43,7 +43,7 @@ for(int i=0;i<Input.touchCount;i++){
 			}
 			
 			
-			if(touch.phase == TouchPhase.Ended){
+			if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled){
 				finger_lifted();		
 			}
 		}

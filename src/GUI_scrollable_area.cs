@@ -84,7 +84,7 @@ public class GUI_scrollable_area : MonoBehaviour
 					{
 						finger_moved(touch.position);
 					}
-					if(touch.phase==TouchPhase.Ended)
+					if(touch.phase==TouchPhase.Ended || touch.phase==TouchPhase.Canceled)
 					{
 						finger_lifted();
 					}

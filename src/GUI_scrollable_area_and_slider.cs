@@ -103,7 +103,7 @@ public class GUI_scrollable_area_and_slider : MonoBehaviour
 					{
 						finger_moved(touch.position);
 					}
-					if(touch.phase==TouchPhase.Ended)
+					if(touch.phase==TouchPhase.Ended || touch.phase==TouchPhase.Canceled)
 					{
 						finger_lifted();
 					}

@@ -100,6 +100,7 @@ public class GUI_tag_btn : MonoBehaviour
                     if (touch.phase == TouchPhase.Ended) { // FINGER LIFTED UP
                         finger_lifted();
                     }
+                    if (touch.phase == TouchPhase.Canceled) { finger_lifted(false); } // TOUCH CANCELLED: NO ACTION
                 }
             }
             if (Application.isEditor)

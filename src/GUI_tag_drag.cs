@@ -221,7 +221,7 @@ public class GUI_tag_drag : MonoBehaviour
                     if (touch.phase == TouchPhase.Moved) { // FINGER MOVED
                         finger_moved(touch.position);
                     }
-                    if (touch.phase == TouchPhase.Ended) { // FINGER LIFTED UP
+                    if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) { // FINGER LIFTED UP
                         finger_lifted();
                     }
                 }

@@ -88,7 +88,7 @@ public class GUI_tag_expand : MonoBehaviour {
                     if (touch.phase == TouchPhase.Moved) {
                         finger_moved(touch.position);
 					}
-                    if (touch.phase == TouchPhase.Ended) {
+                    if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
                         finger_lifted();
 					}
 				}

@@ -71,7 +71,7 @@ public class GUI_tag_scroll : MonoBehaviour {
                     if (touch.phase == TouchPhase.Moved) {
                         finger_moved(touch.position);
 					}
-                    if (touch.phase == TouchPhase.Ended) {
+                    if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
                         finger_lifted();
 					}
 				}
