@@ -57,7 +57,7 @@ void Update () {
 	
 		for(int i=0;i<Input.touchCount;i++){
 	
-			touch = Input.touches[0];	
+			touch = Input.touches[i];	
 		
 			if(touch.phase == TouchPhase.Began && !mouse_held_down){
 				finger_touched_screen(touch.position,touch.fingerId);

@@ -190,7 +190,7 @@ public class GUI_scrollable_area_and_slider : MonoBehaviour
 		//move the target if the child transform
 		if(horizontal)
 		{
-			if(child_transform.localPosition.x<0)
+			if(child_transform.localPosition.x<=0)
 			{
 				slider_target_x_child.localPosition=new Vector3(Mathf.Abs(child_transform.localPosition.x) * (1/slider_target_x_script.unit_factor_x)
 				                                                ,slider_target_x_child.localPosition.y,slider_target_x_child.localPosition.z);
@@ -199,7 +199,7 @@ public class GUI_scrollable_area_and_slider : MonoBehaviour
 		
 		if(vertical)
 		{
-			if(child_transform.localPosition.y>0)
+			if(child_transform.localPosition.y>=0)
 			{
 				slider_target_y_child.localPosition=new Vector3(slider_target_y_child.localPosition.x,child_transform.localPosition.y * (1/slider_target_y_script.unit_factor_y)
 				                                                ,slider_target_y_child.localPosition.z);
