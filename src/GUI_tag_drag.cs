@@ -156,7 +156,7 @@ public class GUI_tag_drag : MonoBehaviour
             direction = direction_enum.Both;
             limited_movement = false;
         }
-        if (F_Expandable_Tabs)
+        if (F_Slider)
         {
             if (D_Horizontal || D_Both)
             {
@@ -171,7 +171,7 @@ public class GUI_tag_drag : MonoBehaviour
             child_transform_MR = child_transform.GetComponent<MeshRenderer>();
             child_transform_tiled_sprite = child_transform.GetComponent<tk2dTiledSprite>();
         }
-        if ((F_Expandable_Tabs || F_Scrollable_Area_and_Slider))
+        if ((F_Slider || F_Scrollable_Area_and_Slider))
         {
             if (D_Horizontal || D_Both)
             {
@@ -188,6 +188,7 @@ public class GUI_tag_drag : MonoBehaviour
 
     void Start()
     {
+        set_self_transform();
         if (SR == null) { assign_variables(); }
         if (F_Scrollable_Area_and_Slider) { calculating_unit_factor(); }
         set_self_transform();
@@ -257,7 +258,7 @@ public class GUI_tag_drag : MonoBehaviour
                 child_transform_box_collider.enabled = false;
                 tab_bg_box_collider.enabled = false;
             }
-            if (F_Expandable_Tabs)
+            if (F_Slider)
             {
                 stop_target_swipe();
             }
@@ -317,7 +318,7 @@ public class GUI_tag_drag : MonoBehaviour
                 }
             }
         }
-        if (F_Expandable_Tabs)
+        if (F_Slider)
         {
             move_object(temp_x, temp_y, "Slider");
         }
@@ -401,7 +402,7 @@ public class GUI_tag_drag : MonoBehaviour
     {
         if (D_Horizontal || D_Both)
         {
-            if (F_Expandable_Tabs)
+            if (F_Slider)
             {
                 if (slider_BG != null)
                 {
@@ -410,11 +411,11 @@ public class GUI_tag_drag : MonoBehaviour
                     slider_bg_child_tiled_sprite.dimensions = new Vector2(Mathf.FloorToInt((slider_x_limit * 40)), slider_bg_child_tiled_sprite.dimensions.y);
                 }
 
+                calculate_slider_target_x_limit();
                 if (slider_target_x_limit_final + (ST_canvas_length_x / 40) < 0) //THIS_HAS_SLIDER_EFFECT
                 {
                     slider_bg_child_MR.enabled = true;
                     child_transform_MR.enabled = true;
-                    calculate_slider_target_x_limit();
                     slider_x_length = Mathf.Abs(slider_x_limit / (slider_target_x_limit_final / slider_x_limit));
                     if (slider_x_length < slider_minimum_x_length) { slider_x_length = slider_minimum_x_length; }
                     child_transform_tiled_sprite.dimensions = new Vector2(Mathf.FloorToInt(slider_x_length * 40), child_transform_tiled_sprite.dimensions.y);
@@ -435,7 +436,7 @@ public class GUI_tag_drag : MonoBehaviour
 
         if (D_Vertical || D_Both)
         {
-            if (F_Expandable_Tabs)
+            if (F_Slider)
             {
                 if (slider_BG != null)
                 {
@@ -470,7 +471,7 @@ public class GUI_tag_drag : MonoBehaviour
             }
         }
 
-        if (D_Both) { if (F_Expandable_Tabs) { if (slider_BG != null) { slider_bg_child_tiled_sprite.anchor = tk2dBaseSprite.Anchor.UpperLeft; } } }
+        if (D_Both) { if (F_Slider) { if (slider_BG != null) { slider_bg_child_tiled_sprite.anchor = tk2dBaseSprite.Anchor.UpperLeft; } } }
     }
 
 

@@ -198,6 +198,40 @@ public class TouchControlTests
 	}
 
 	[Fact]
+	public void TagDragSliderAndItsAreaMoveEachOtherInProportionAndTheSliderStopsTheAreasGlide()
+	{
+		using var play = new Play();
+		GUI_tag_drag slider = null, area = null;
+		Engine.Build(() =>
+		{
+			GuiRig.Scripts();
+			slider = GuiRig.Control<GUI_tag_drag>("Slider", -2, -4, 1, 1);
+			slider.funtionality = GUI_tag_drag.funtionality_enum.Slider;
+			slider.direction = GUI_tag_drag.direction_enum.Horizontal;
+			slider.slider_x_limit = 4;
+			slider.slider_BG = Build.Obj("SliderBG", slider.transform).transform;
+			Build.Obj("SliderBGSprite", slider.slider_BG).AddComponent<tk2dTiledSprite>();
+			slider.transform.GetChild(0).gameObject.AddComponent<tk2dTiledSprite>();
+			area = Area(4);
+			area.funtionality = GUI_tag_drag.funtionality_enum.Scrollable_Area_and_Slider;
+			area.direction = GUI_tag_drag.direction_enum.Horizontal;
+			area.slider_x_limit = -12;
+			area.target_x_axis = slider.transform;
+			slider.target_x_axis = area.transform;
+		});
+		Engine.Frame();
+
+		GuiRig.Drag(-2, -4, -1, -4);
+		Assert.Equal(-4.5f, GuiRig.Child(area).x, 3);
+		GuiRig.Drag(0, 4, -3, 4);
+		Assert.Equal(GuiRig.Child(area).x * -2 / 9, GuiRig.Child(slider).x, 3); // 1.67 at -7.5
+		GuiRig.Touch(-2 + 5 / 3f, -4, TouchPhase.Began);
+		float x = GuiRig.Child(area).x;
+		Engine.Run(0.3f);
+		Assert.Equal(x, GuiRig.Child(area).x);
+	}
+
+	[Fact]
 	public void TagSnapMovesItsTargetTowardTheFingerUntilItLiftsOrItsTouchIsCancelled()
 	{
 		using var play = new Play();
