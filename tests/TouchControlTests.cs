@@ -205,7 +205,7 @@ public class TouchControlTests
 		Engine.Build(() =>
 		{
 			GuiRig.Scripts();
-			slider = GuiRig.Control<GUI_tag_drag>("Slider", -2, -4, 1, 1);
+			slider = GuiRig.Control<GUI_tag_drag>("Slider", -2, -4, 1, 1); // first: the area's Start sizes it
 			slider.funtionality = GUI_tag_drag.funtionality_enum.Slider;
 			slider.direction = GUI_tag_drag.direction_enum.Horizontal;
 			slider.slider_x_limit = 4;
