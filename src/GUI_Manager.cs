@@ -57,7 +57,7 @@ void Update () {
 	
 		for(int i=0;i<Input.touchCount;i++){
 	
-			touch = Input.touches[0];	
+			touch = Input.touches[i];	
 		
 			if(touch.phase == TouchPhase.Began && !mouse_held_down){
 				finger_touched_screen(touch.position,touch.fingerId);
@@ -65,7 +65,7 @@ void Update () {
 				mouse_held_down = true;
 			}
 			
-			if(touch.phase == TouchPhase.Ended){
+			if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled){
 				mouse_held_down = false;
 			}
 		

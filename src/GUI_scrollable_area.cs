@@ -84,7 +84,7 @@ public class GUI_scrollable_area : MonoBehaviour
 					{
 						finger_moved(touch.position);
 					}
-					if(touch.phase==TouchPhase.Ended)
+					if(touch.phase==TouchPhase.Ended || touch.phase==TouchPhase.Canceled)
 					{
 						finger_lifted();
 					}
@@ -116,6 +116,8 @@ public class GUI_scrollable_area : MonoBehaviour
 			mouse_held_down=true;
 			finger_id=finger_id_local;
 			finger_recorded_position=finger_position;
+			finger_recorded_position_for_swipe=finger_position;
+			finger_delta_position=Vector3.zero;
 			child_transform_recorded_position=child_transform.localPosition;
 		}
 	}
@@ -215,26 +217,27 @@ public class GUI_scrollable_area : MonoBehaviour
 			}
 			
 			
+			animate_to=child_transform.localPosition;
 			if(horizontal)
 			{
 				if(swipe_direction=="right")
 				{
-					animate_to=new Vector3(child_transform.localPosition.x+swipe_intensity,0,0);
+					animate_to=new Vector3(child_transform.localPosition.x+swipe_intensity,child_transform.localPosition.y,0);
 				}
 				if(swipe_direction=="left")
 				{
-					animate_to=new Vector3(child_transform.localPosition.x-swipe_intensity,0,0);
+					animate_to=new Vector3(child_transform.localPosition.x-swipe_intensity,child_transform.localPosition.y,0);
 				}
 			}
 			if(vertical)
 			{
 				if(swipe_direction=="up")
 				{
-					animate_to=new Vector3(0,child_transform.localPosition.y+swipe_intensity,0);
+					animate_to=new Vector3(child_transform.localPosition.x,child_transform.localPosition.y+swipe_intensity,0);
 				}
 				if(swipe_direction=="down")
 				{
-					animate_to=new Vector3(0,child_transform.localPosition.y-swipe_intensity,0);
+					animate_to=new Vector3(child_transform.localPosition.x,child_transform.localPosition.y-swipe_intensity,0);
 				}
 			}
 			

@@ -103,7 +103,7 @@ public class GUI_scrollable_area_and_slider : MonoBehaviour
 					{
 						finger_moved(touch.position);
 					}
-					if(touch.phase==TouchPhase.Ended)
+					if(touch.phase==TouchPhase.Ended || touch.phase==TouchPhase.Canceled)
 					{
 						finger_lifted();
 					}
@@ -135,6 +135,8 @@ public class GUI_scrollable_area_and_slider : MonoBehaviour
 			mouse_held_down=true;
 			finger_id=finger_id_local;
 			finger_recorded_position=finger_position;
+			finger_recorded_position_for_swipe=finger_position;
+			finger_delta_position=Vector3.zero;
 			child_transform_recorded_position=child_transform.localPosition;
 		}
 	}
@@ -188,7 +190,7 @@ public class GUI_scrollable_area_and_slider : MonoBehaviour
 		//move the target if the child transform
 		if(horizontal)
 		{
-			if(child_transform.localPosition.x<0)
+			if(child_transform.localPosition.x<=0)
 			{
 				slider_target_x_child.localPosition=new Vector3(Mathf.Abs(child_transform.localPosition.x) * (1/slider_target_x_script.unit_factor_x)
 				                                                ,slider_target_x_child.localPosition.y,slider_target_x_child.localPosition.z);
@@ -197,7 +199,7 @@ public class GUI_scrollable_area_and_slider : MonoBehaviour
 		
 		if(vertical)
 		{
-			if(child_transform.localPosition.y>0)
+			if(child_transform.localPosition.y>=0)
 			{
 				slider_target_y_child.localPosition=new Vector3(slider_target_y_child.localPosition.x,child_transform.localPosition.y * (1/slider_target_y_script.unit_factor_y)
 				                                                ,slider_target_y_child.localPosition.z);
@@ -258,26 +260,27 @@ public class GUI_scrollable_area_and_slider : MonoBehaviour
 			}
 			
 			
+			animate_to=child_transform.localPosition;
 			if(horizontal)
 			{
 				if(swipe_direction=="right")
 				{
-					animate_to=new Vector3(child_transform.localPosition.x+swipe_intensity,0,0);
+					animate_to=new Vector3(child_transform.localPosition.x+swipe_intensity,child_transform.localPosition.y,0);
 				}
 				if(swipe_direction=="left")
 				{
-					animate_to=new Vector3(child_transform.localPosition.x-swipe_intensity,0,0);
+					animate_to=new Vector3(child_transform.localPosition.x-swipe_intensity,child_transform.localPosition.y,0);
 				}
 			}
 			if(vertical)
 			{
 				if(swipe_direction=="up")
 				{
-					animate_to=new Vector3(0,child_transform.localPosition.y+swipe_intensity,0);
+					animate_to=new Vector3(child_transform.localPosition.x,child_transform.localPosition.y+swipe_intensity,0);
 				}
 				if(swipe_direction=="down")
 				{
-					animate_to=new Vector3(0,child_transform.localPosition.y-swipe_intensity,0);
+					animate_to=new Vector3(child_transform.localPosition.x,child_transform.localPosition.y-swipe_intensity,0);
 				}
 			}
 			

@@ -100,6 +100,7 @@ public class GUI_tag_btn : MonoBehaviour
                     if (touch.phase == TouchPhase.Ended) { // FINGER LIFTED UP
                         finger_lifted();
                     }
+                    if (touch.phase == TouchPhase.Canceled) { finger_lifted(false); } // TOUCH CANCELLED: NO ACTION
                 }
             }
             if (Application.isEditor)
@@ -125,6 +126,9 @@ public class GUI_tag_btn : MonoBehaviour
         if (!mouse_held_down)
         {
             this.mouse_held_down = true;
+            this.finger_id = finger_id_;
+            this.finger_recorded_position = finger_position;
+            this.finger_delta_position = Vector3.zero;
             if (this.operate_on == operate_on_enum.Click) { this.recorded_time = Time.realtimeSinceStartup; }
             //______________FINGER_DOWN_FUNCTION
             if (operate_on == operate_on_enum.Finger_Down) { 

@@ -156,7 +156,7 @@ public class GUI_tag_drag : MonoBehaviour
             direction = direction_enum.Both;
             limited_movement = false;
         }
-        if (F_Expandable_Tabs)
+        if (F_Slider)
         {
             if (D_Horizontal || D_Both)
             {
@@ -171,7 +171,7 @@ public class GUI_tag_drag : MonoBehaviour
             child_transform_MR = child_transform.GetComponent<MeshRenderer>();
             child_transform_tiled_sprite = child_transform.GetComponent<tk2dTiledSprite>();
         }
-        if ((F_Expandable_Tabs || F_Scrollable_Area_and_Slider))
+        if ((F_Slider || F_Scrollable_Area_and_Slider))
         {
             if (D_Horizontal || D_Both)
             {
@@ -188,6 +188,7 @@ public class GUI_tag_drag : MonoBehaviour
 
     void Start()
     {
+        set_self_transform();
         if (SR == null) { assign_variables(); }
         if (F_Scrollable_Area_and_Slider) { calculating_unit_factor(); }
         set_self_transform();
@@ -221,7 +222,7 @@ public class GUI_tag_drag : MonoBehaviour
                     if (touch.phase == TouchPhase.Moved) { // FINGER MOVED
                         finger_moved(touch.position);
                     }
-                    if (touch.phase == TouchPhase.Ended) { // FINGER LIFTED UP
+                    if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) { // FINGER LIFTED UP
                         finger_lifted();
                     }
                 }
@@ -248,6 +249,7 @@ public class GUI_tag_drag : MonoBehaviour
                 GUI_tag_scroll_script.stop_scroll();
             }
             mouse_held_down = true;
+            finger_id = finger_id_;
             finger_recorded_position = finger_position;
             child_transform_recorded_position = child_transform.localPosition;
             if (F_Expandable_Tabs)
@@ -256,7 +258,7 @@ public class GUI_tag_drag : MonoBehaviour
                 child_transform_box_collider.enabled = false;
                 tab_bg_box_collider.enabled = false;
             }
-            if (F_Expandable_Tabs)
+            if (F_Slider)
             {
                 stop_target_swipe();
             }
@@ -280,11 +282,11 @@ public class GUI_tag_drag : MonoBehaviour
         child_transform.localPosition = new Vector3(temp_x, temp_y, child_transform.localPosition.z);
         if (F_Joystick)
         {
-            joystick.GetChild(0).localPosition = new Vector3(Vector3.Distance(self_transform.localPosition, child_transform.localPosition), 0, 0);
+            joystick.GetChild(0).localPosition = new Vector3(Vector3.Distance(Vector3.zero, child_transform.localPosition), 0, 0);
             if (joystick.GetChild(0).localPosition.x > radius) { joystick.GetChild(0).localPosition = new Vector3(radius, 0, 0); }
             joystick_helper.position = joystick.GetChild(0).position;    // START//JOY_CONTROL_ORIENTATON
 
-            temp_1 = new Vector2(self_transform.localPosition.x, self_transform.localPosition.y);
+            temp_1 = new Vector2(0, 0);
             temp_2 = new Vector2(child_transform.localPosition.x, child_transform.localPosition.y);
             swipe_angle = Mathf.Atan2(temp_2.y - temp_1.y, temp_2.x - temp_1.x) * 180 / Mathf.PI;
             if (swipe_angle < 0) { swipe_angle = swipe_angle + 360; }
@@ -316,7 +318,7 @@ public class GUI_tag_drag : MonoBehaviour
                 }
             }
         }
-        if (F_Expandable_Tabs)
+        if (F_Slider)
         {
             move_object(temp_x, temp_y, "Slider");
         }
@@ -400,7 +402,7 @@ public class GUI_tag_drag : MonoBehaviour
     {
         if (D_Horizontal || D_Both)
         {
-            if (F_Expandable_Tabs)
+            if (F_Slider)
             {
                 if (slider_BG != null)
                 {
@@ -409,11 +411,11 @@ public class GUI_tag_drag : MonoBehaviour
                     slider_bg_child_tiled_sprite.dimensions = new Vector2(Mathf.FloorToInt((slider_x_limit * 40)), slider_bg_child_tiled_sprite.dimensions.y);
                 }
 
+                calculate_slider_target_x_limit();
                 if (slider_target_x_limit_final + (ST_canvas_length_x / 40) < 0) //THIS_HAS_SLIDER_EFFECT
                 {
                     slider_bg_child_MR.enabled = true;
                     child_transform_MR.enabled = true;
-                    calculate_slider_target_x_limit();
                     slider_x_length = Mathf.Abs(slider_x_limit / (slider_target_x_limit_final / slider_x_limit));
                     if (slider_x_length < slider_minimum_x_length) { slider_x_length = slider_minimum_x_length; }
                     child_transform_tiled_sprite.dimensions = new Vector2(Mathf.FloorToInt(slider_x_length * 40), child_transform_tiled_sprite.dimensions.y);
@@ -434,7 +436,7 @@ public class GUI_tag_drag : MonoBehaviour
 
         if (D_Vertical || D_Both)
         {
-            if (F_Expandable_Tabs)
+            if (F_Slider)
             {
                 if (slider_BG != null)
                 {
@@ -469,7 +471,7 @@ public class GUI_tag_drag : MonoBehaviour
             }
         }
 
-        if (D_Both) { if (F_Expandable_Tabs) { if (slider_BG != null) { slider_bg_child_tiled_sprite.anchor = tk2dBaseSprite.Anchor.UpperLeft; } } }
+        if (D_Both) { if (F_Slider) { if (slider_BG != null) { slider_bg_child_tiled_sprite.anchor = tk2dBaseSprite.Anchor.UpperLeft; } } }
     }
 
 

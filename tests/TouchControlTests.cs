@@ -31,7 +31,7 @@ public class TouchControlTests
 	}
 
 	[Fact]
-	public void ButtonFiresItsReceiverOnceOnFingerUpAndNotWhenTheFingerSlidesOff()
+	public void ButtonFiresItsReceiverOnceOnFingerUpOfAnyFingerAndNotWhenTheFingerSlidesOff()
 	{
 		using var play = new Play();
 		ButtonScene((0, Mode.Finger_Up));
@@ -44,6 +44,10 @@ public class TouchControlTests
 		Engine.Run(0.5f);
 		GuiRig.Drag(0, 0, 6, 0);
 		Assert.False(panel.activeSelf);
+
+		GuiRig.Touch(0, 0, TouchPhase.Began, 1);
+		GuiRig.Touch(0, 0, TouchPhase.Ended, 1);
+		Assert.True(panel.activeSelf);
 	}
 
 	[Fact]
@@ -82,7 +86,14 @@ public class TouchControlTests
 
 		GuiRig.Drag(-1.5f, -4, 1.5f, -4);
 		Assert.True(panel.activeSelf);
-		Assert.Equal("right", GameObject.Find("BtnSwipe").GetComponent<GUI_tag_btn>().swipe_direction);
+		GUI_tag_btn swipe = GameObject.Find("BtnSwipe").GetComponent<GUI_tag_btn>();
+		Assert.Equal("right", swipe.swipe_direction);
+		GuiRig.Touch(0.5f, -4, TouchPhase.Began);
+		GuiRig.Touch(1, -4, TouchPhase.Moved);
+		GuiRig.Touch(1, -4, TouchPhase.Ended);
+		Assert.Equal("right", swipe.swipe_direction);
+		Commands.Run("tap 400 80");
+		Assert.Equal("Swipe Was Too Slow", swipe.swipe_direction);
 	}
 
 	// A scrollable GUI_tag_drag with a GUI_tag_scroll (child_transform set as the inspector has it).
@@ -98,7 +109,7 @@ public class TouchControlTests
 	}
 
 	[Fact]
-	public void TagDragMovesTheChildWithinItsLimitsAndTagScrollGlidesItOn()
+	public void TagDragMovesTheChildWithinItsLimitsAndTagScrollGlidesItOnByItsLastMoveOnly()
 	{
 		using var play = new Play();
 		GUI_tag_drag area = null;
@@ -120,12 +131,20 @@ public class TouchControlTests
 		Assert.Equal(x, GuiRig.Child(area).x);
 
 		GuiRig.Touch(6, -1, TouchPhase.Ended);
+		Engine.Run(0.3f);
+		Assert.Equal(x, GuiRig.Child(area).x);
+		GuiRig.Touch(0, 0, TouchPhase.Began);
+		GuiRig.Touch(-0.25f, 0, TouchPhase.Moved);
+		GuiRig.Touch(-0.25f, 0, TouchPhase.Ended);
+		Engine.Run(0.3f);
+		Assert.InRange(GuiRig.Child(area).x, x - 1.5f, x - 0.5f);
+
 		GuiRig.Drag(6, -1, -6, 4);
 		Assert.Equal(new Vector3(-6, 3, 0), GuiRig.Child(area));
 	}
 
 	[Fact]
-	public void TagDragKeepsALimitedHorizontalControlOnItsAxisAndWithinItsRadius()
+	public void TagDragKeepsALimitedHorizontalControlOnItsAxisAndWithinItsRadiusForAnyFinger()
 	{
 		using var play = new Play();
 		GUI_tag_drag knob = null;
@@ -142,6 +161,9 @@ public class TouchControlTests
 
 		GuiRig.Drag(0, 0, 3, 1);
 		Assert.Equal(new Vector3(1.5f, 0, 0), GuiRig.Child(knob));
+		GuiRig.Touch(1.5f, 0, TouchPhase.Began, 1);
+		GuiRig.Touch(-3, 0, TouchPhase.Moved, 1);
+		Assert.Equal(new Vector3(-1.5f, 0, 0), GuiRig.Child(knob));
 	}
 
 	[Fact]
@@ -176,7 +198,41 @@ public class TouchControlTests
 	}
 
 	[Fact]
-	public void TagSnapMovesItsTargetTowardTheFingerUntilItLifts()
+	public void TagDragSliderAndItsAreaMoveEachOtherInProportionAndTheSliderStopsTheAreasGlide()
+	{
+		using var play = new Play();
+		GUI_tag_drag slider = null, area = null;
+		Engine.Build(() =>
+		{
+			GuiRig.Scripts();
+			slider = GuiRig.Control<GUI_tag_drag>("Slider", -2, -4, 1, 1); // first: the area's Start sizes it
+			slider.funtionality = GUI_tag_drag.funtionality_enum.Slider;
+			slider.direction = GUI_tag_drag.direction_enum.Horizontal;
+			slider.slider_x_limit = 4;
+			slider.slider_BG = Build.Obj("SliderBG", slider.transform).transform;
+			Build.Obj("SliderBGSprite", slider.slider_BG).AddComponent<tk2dTiledSprite>();
+			slider.transform.GetChild(0).gameObject.AddComponent<tk2dTiledSprite>();
+			area = Area(4);
+			area.funtionality = GUI_tag_drag.funtionality_enum.Scrollable_Area_and_Slider;
+			area.direction = GUI_tag_drag.direction_enum.Horizontal;
+			area.slider_x_limit = -12;
+			area.target_x_axis = slider.transform;
+			slider.target_x_axis = area.transform;
+		});
+		Engine.Frame();
+
+		GuiRig.Drag(-2, -4, -1, -4);
+		Assert.Equal(-4.5f, GuiRig.Child(area).x, 3);
+		GuiRig.Drag(0, 4, -3, 4);
+		Assert.Equal(GuiRig.Child(area).x * -2 / 9, GuiRig.Child(slider).x, 3); // 1.67 at -7.5
+		GuiRig.Touch(-2 + 5 / 3f, -4, TouchPhase.Began);
+		float x = GuiRig.Child(area).x;
+		Engine.Run(0.3f);
+		Assert.Equal(x, GuiRig.Child(area).x);
+	}
+
+	[Fact]
+	public void TagSnapMovesItsTargetTowardTheFingerUntilItLiftsOrItsTouchIsCancelled()
 	{
 		using var play = new Play();
 		Transform marker = null;
@@ -197,6 +253,15 @@ public class TouchControlTests
 		GuiRig.Touch(-3, 0, TouchPhase.Ended);
 		Engine.Run(0.3f);
 		Assert.Equal(1.5f, marker.position.x, 3);
+
+		GuiRig.Touch(-3, 0, TouchPhase.Began);
+		GuiRig.Touch(-3, 0, TouchPhase.Canceled);
+		float x = marker.position.x;
+		Engine.Run(0.3f);
+		Assert.Equal(x, marker.position.x);
+		GuiRig.Touch(3, 0, TouchPhase.Began);
+		Engine.Run(1);
+		Assert.Equal(3, marker.position.x, 3);
 	}
 
 	[Fact]
@@ -207,7 +272,7 @@ public class TouchControlTests
 		Engine.Build(() =>
 		{
 			GuiRig.Scripts();
-			expand = GuiRig.Control<GUI_tag_expand>("Expand", 0, 0, 1, 1);
+			expand = GuiRig.Control<GUI_tag_expand>("Expand", 3, -1, 1, 1, Build.Obj("Pad", null, -3, 1).transform);
 			expand.transform.GetChild(0).localPosition = new Vector3(2, 1, 0);
 			expand.transform.GetChild(0).gameObject.AddComponent<tk2dTiledSprite>();
 			expand.limited_movement = true;
@@ -225,18 +290,26 @@ public class TouchControlTests
 	}
 
 	[Fact]
-	public void JoystickFollowsTheFingerWithinItsRadiusTurnsTowardItAndCentresOnRelease()
+	public void JoysticksFollowTheFingerWithinTheirRadiusTurnTowardItAndCentreOnRelease()
 	{
 		using var play = new Play();
 		GUI_joystick stick = null;
+		GUI_tag_drag knob = null;
 		Engine.Build(() =>
 		{
 			GuiRig.Scripts();
-			stick = GuiRig.Control<GUI_joystick>("Stick", 0, 0, 2, 2);
+			Transform pad = Build.Obj("Pad", null, -2, -1).transform; // both sticks off their parent's origin
+			stick = GuiRig.Control<GUI_joystick>("Stick", 2, 1, 2, 2, pad);
 			stick.radius = 2;
 			stick.joystick = Build.Obj("Arrow").transform;
 			Build.Obj("ArrowTip", stick.joystick);
 			stick.joystick_helper = Build.Obj("Helper").transform;
+			knob = GuiRig.Control<GUI_tag_drag>("Knob", 8, 1, 2, 2, pad);
+			knob.funtionality = GUI_tag_drag.funtionality_enum.Joystick;
+			knob.radius = 2;
+			knob.joystick = Build.Obj("KnobArrow").transform;
+			Build.Obj("KnobArrowTip", knob.joystick);
+			knob.joystick_helper = Build.Obj("KnobHelper").transform;
 		});
 		Engine.Frame();
 
@@ -253,6 +326,11 @@ public class TouchControlTests
 		GuiRig.Touch(-3, 3, TouchPhase.Ended);
 		Assert.Equal(Vector3.zero, GuiRig.Child(stick));
 		Assert.Equal(Vector3.zero, stick.joystick.GetChild(0).localPosition);
+
+		GuiRig.Touch(6, 0, TouchPhase.Began);
+		GuiRig.Touch(6, 1.5f, TouchPhase.Moved);
+		Assert.Equal(new Vector3(1.5f, 0, 0), knob.joystick.GetChild(0).localPosition);
+		Assert.Equal(90, knob.joystick.localEulerAngles.z, 3);
 	}
 
 	[Fact]
