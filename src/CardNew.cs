@@ -70,7 +70,7 @@ public class CardNew: MonoBehaviour {
 					if (touch.phase == TouchPhase.Moved) {
 						finger_moved (touch.position);
 					}
-					if (touch.phase == TouchPhase.Ended) {
+					if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
 						finger_lifted (touch.position);
 					}
 				}

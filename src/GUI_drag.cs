@@ -62,7 +62,7 @@ if(mouse_held_down){
 			}
 			
 			
-			if(touch.phase == TouchPhase.Ended){
+			if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled){
 				finger_lifted(touch.position);
 			}
 		}

@@ -92,7 +92,7 @@ public class GUI_slider : MonoBehaviour
 					{
 						finger_moved(touch.position);
 					}
-					if(touch.phase==TouchPhase.Ended)
+					if(touch.phase==TouchPhase.Ended || touch.phase==TouchPhase.Canceled)
 					{
 						finger_lifted();
 					}

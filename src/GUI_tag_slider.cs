@@ -81,7 +81,7 @@ public class GUI_tag_slider : MonoBehaviour {
                     if (touch.phase == TouchPhase.Moved) {
                         finger_moved();
 					}
-                    if (touch.phase == TouchPhase.Ended) {
+                    if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
                         finger_lifted();
 					}
 				}
