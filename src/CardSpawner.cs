@@ -129,7 +129,7 @@ public class CardSpawner : MonoBehaviour
     }
     public IEnumerator BonusReducerCoroutine()
     {
-        int temp = 0;        
+        int RoundedBonus = 0;        
         while (SR.GSF_Solitaire.Bonus > 0)
         {
             if(SR.GSF_Solitaire.Bonus < 0)
@@ -137,10 +137,10 @@ public class CardSpawner : MonoBehaviour
                 SR.GSF_Solitaire.Bonus = 0;
             }
             SR.GSF_Solitaire.Bonus -= 100 * Time.deltaTime * SR.GSF_Solitaire.BonusReducerMultiplier;
-            temp = Mathf.FloorToInt(SR.GSF_Solitaire.Bonus);            
-            temp = Mathf.FloorToInt(temp / 10) * 10;
+            RoundedBonus = Mathf.FloorToInt(SR.GSF_Solitaire.Bonus);            
+            RoundedBonus = Mathf.FloorToInt(RoundedBonus / 10) * 10;
 
-            SR.GSF_Solitaire.BonusTextMesh.text = "" + SR.GF_script.FormattedNumber(Mathf.FloorToInt(temp));
+            SR.GSF_Solitaire.BonusTextMesh.text = "" + SR.GF_script.FormattedNumber(Mathf.FloorToInt(RoundedBonus));
             SR.GSF_Solitaire.BonusTextMeshDropShadow.text = SR.GSF_Solitaire.BonusTextMesh.text;
 
             yield return null;
