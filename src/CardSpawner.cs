@@ -138,9 +138,9 @@ public class CardSpawner : MonoBehaviour
             }
             SR.GSF_Solitaire.Bonus -= 100 * Time.deltaTime * SR.GSF_Solitaire.BonusReducerMultiplier;
             RoundedBonus = Mathf.FloorToInt(SR.GSF_Solitaire.Bonus);            
-            RoundedBonus = Mathf.FloorToInt(RoundedBonus / 10) * 10;
+            RoundedBonus = RoundedBonus / 10 * 10;
 
-            SR.GSF_Solitaire.BonusTextMesh.text = "" + SR.GF_script.FormattedNumber(Mathf.FloorToInt(RoundedBonus));
+            SR.GSF_Solitaire.BonusTextMesh.text = SR.GF_script.FormattedNumber(RoundedBonus);
             SR.GSF_Solitaire.BonusTextMeshDropShadow.text = SR.GSF_Solitaire.BonusTextMesh.text;
 
             yield return null;
