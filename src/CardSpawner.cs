@@ -53,11 +53,11 @@ public class CardSpawner : MonoBehaviour
         SR.GSF_Solitaire.Score = 0;
         StopCoroutine("BonusReducerCoroutine");
         SR.GSF_Solitaire.Bonus = 50000;
-        SR.GSF_Solitaire.BonusTextMesh.text = "" + "50,000";
-        SR.GSF_Solitaire.ScoreTextMesh.text = "" + "0";
+        SR.GSF_Solitaire.BonusTextMesh.text = "50,000";
+        SR.GSF_Solitaire.ScoreTextMesh.text = "0";
         SR.GSF_Solitaire.BonusReducerMultiplier = 1;
-        SR.GSF_Solitaire.BonusTextMeshDropShadow.text = "" + "50,000";
-        SR.GSF_Solitaire.ScoreTextMeshDropShadow.text = "" + "0";
+        SR.GSF_Solitaire.BonusTextMeshDropShadow.text = "50,000";
+        SR.GSF_Solitaire.ScoreTextMeshDropShadow.text = "0";
 
         SR.GSF_Solitaire.RecordedCardScript = null;
 
