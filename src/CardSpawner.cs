@@ -231,21 +231,21 @@ public class CardSpawner : MonoBehaviour
 
     public void PlaceCard(Card CardScript, int RowToPlaceOn, int ColumnToPlaceOn, bool PlacingAnimation, string FunctionToRunOnAnimationComplete = "", float CardAnimationSpeed = 0.3f)
     {  
-        var LocalTransfrom = SR.GSF_Solitaire.Slots.GetChild(RowToPlaceOn).GetChild(ColumnToPlaceOn).GetChild(1);
+        var SlotCardHolder = SR.GSF_Solitaire.Slots.GetChild(RowToPlaceOn).GetChild(ColumnToPlaceOn).GetChild(1);
 
         CardScript.RowIndex = RowToPlaceOn;
         CardScript.ColumnIndex = ColumnToPlaceOn;
 
         if (PlacingAnimation)
         {
-            CardScript.HeiarchyIndex = CalculateChildcount(LocalTransfrom);
+            CardScript.HeiarchyIndex = CalculateChildcount(SlotCardHolder);
         }
         else
         {
-            CardScript.HeiarchyIndex = LocalTransfrom.childCount;
+            CardScript.HeiarchyIndex = SlotCardHolder.childCount;
         }
 
-        CardScript.SelfTransform.parent = LocalTransfrom;
+        CardScript.SelfTransform.parent = SlotCardHolder;
 
         Vector3 CardPosition = new Vector3(0, 0, 0);
 
@@ -253,7 +253,7 @@ public class CardSpawner : MonoBehaviour
         CardScript.DeckCard = false;
         CardScript.HiddenDeck = false;
 
-        Card FirstChildCard = LocalTransfrom.GetChild(0).GetComponent<Card>();
+        Card FirstChildCard = SlotCardHolder.GetChild(0).GetComponent<Card>();
 
         if (FirstChildCard.AcePlace || FirstChildCard.DeckCard || FirstChildCard.HiddenDeck)
         {
