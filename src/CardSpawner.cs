@@ -296,7 +296,7 @@ public class CardSpawner : MonoBehaviour
             {
                 FunctionToRunOnAnimationComplete = "PlaceCardErrorCorrection";
             }
-            Transform PositionAnimationHelper = SR.GF_script.animate_position(CardScript.SelfTransform, CardScript.SelfTransform.position - new Vector3(0,0,50), CardPosition, CardAnimationSpeed, 0, "linear", "position", FunctionToRunOnAnimationComplete, "w", "l");
+            SR.GF_script.animate_position(CardScript.SelfTransform, CardScript.SelfTransform.position - new Vector3(0,0,50), CardPosition, CardAnimationSpeed, 0, "linear", "position", FunctionToRunOnAnimationComplete, "w", "l");
 
             if (!SR.GSF_Solitaire.GameoverAnimtionRunning && CardAnimationSpeed == 0.3f)
             {
