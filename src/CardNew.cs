@@ -169,16 +169,16 @@ public class CardNew: MonoBehaviour {
 			return;
 		}
 		if (!activeSlot.acesSlot) {
-			Slot acesSlots = SR.CardManager.CheckWhetherCardCanFitIntoAnyAcesSlot (this);
-			if (acesSlots != null) {
-				SR.SlotManager.InsertCardIntoSlot (this, acesSlots, true);
+			Slot aceSlot = SR.CardManager.CheckWhetherCardCanFitIntoAnyAcesSlot (this);
+			if (aceSlot != null) {
+				SR.SlotManager.InsertCardIntoSlot (this, aceSlot, true);
 				ReleaseAllGrabbedCards (SR.GSM_Solitaire.cardAnimSpeed);
 				return;
 			}
 			else {
-				Slot kingsSlots = SR.CardManager.CheckWhetherCardCanFitIntoAnyKingsSlot (this);
-				if (kingsSlots != null) {
-					SR.SlotManager.InsertCardIntoSlot (this, kingsSlots, true);
+				Slot kingSlot = SR.CardManager.CheckWhetherCardCanFitIntoAnyKingsSlot (this);
+				if (kingSlot != null) {
+					SR.SlotManager.InsertCardIntoSlot (this, kingSlot, true);
 					ReleaseAllGrabbedCards (SR.GSM_Solitaire.cardAnimSpeed);
 					return;
 				}
