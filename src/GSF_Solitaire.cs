@@ -152,7 +152,7 @@ public class GSF_Solitaire: MonoBehaviour
 
 		if(SoundManager.childCount == 0)
 		{
-			Sound_Manager = (GameObject)(Instantiate(Resources.Load<GameObject>("Sound_Manager")));
+			Sound_Manager = Instantiate(Resources.Load<GameObject>("Sound_Manager"));
 			Sound_Manager.transform.parent = SoundManager;
 		}
 		else
