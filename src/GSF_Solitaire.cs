@@ -911,23 +911,23 @@ public class GSF_Solitaire: MonoBehaviour
 	{
 		using (FileStream fs = File.OpenRead(SaveFile))
 		{
-			var w = new BinaryReader(fs);
-			GamesPlayed = w.ReadInt32();
-			Wins = w.ReadInt32();
-			Losses = w.ReadInt32();
-			BestStreak = w.ReadInt32();
-			BestScore = w.ReadInt32();
-			CardFrontFaceSavedIndex = w.ReadInt32();
-			CardBackFaceSavedIndex = w.ReadInt32();
-			LeftRightDealSavedIndex = w.ReadInt32();
-			ShowBonusSavedIndex = w.ReadInt32();
-			SoundEffectsOnOff= w.ReadInt32();
-			MusicOnOff= w.ReadInt32();
-			GamesPlayedSecondMode = w.ReadInt32();;
-			WinsSecondMode = w.ReadInt32();
-			LossesSecondMode = w.ReadInt32();
-			BestStreakSecondMode = w.ReadInt32();
-			BestScoreSecondMode = w.ReadInt32();
+			var r = new BinaryReader(fs);
+			GamesPlayed = r.ReadInt32();
+			Wins = r.ReadInt32();
+			Losses = r.ReadInt32();
+			BestStreak = r.ReadInt32();
+			BestScore = r.ReadInt32();
+			CardFrontFaceSavedIndex = r.ReadInt32();
+			CardBackFaceSavedIndex = r.ReadInt32();
+			LeftRightDealSavedIndex = r.ReadInt32();
+			ShowBonusSavedIndex = r.ReadInt32();
+			SoundEffectsOnOff= r.ReadInt32();
+			MusicOnOff= r.ReadInt32();
+			GamesPlayedSecondMode = r.ReadInt32();;
+			WinsSecondMode = r.ReadInt32();
+			LossesSecondMode = r.ReadInt32();
+			BestStreakSecondMode = r.ReadInt32();
+			BestScoreSecondMode = r.ReadInt32();
 		}
 	}
 	
