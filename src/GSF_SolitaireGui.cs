@@ -208,12 +208,12 @@ public class GSF_SolitaireGui : MonoBehaviour {
 				BtnScript = OptionsScreen.transform.GetChild(1).GetChild(0).GetChild(1).GetChild(Random.Range(0, 4)).GetComponent<GUI_tag_btn>(); // so pick one of first four buttons
 			}
 
-			int ij = 0; int kl = 0;
+			int rankIndex = 0; int suitIndex = 0;
 			for(int i = 0; i < 52; i ++) {
-				CardsFront[i].SetSprite(BtnScript.parameters.CardFrontSpriteCollection, "card_" + BtnScript.index + "_" + kl + "_"+ ij);
-				ij ++;
-				if(ij == 13) {
-					ij = 0; kl++;
+				CardsFront[i].SetSprite(BtnScript.parameters.CardFrontSpriteCollection, "card_" + BtnScript.index + "_" + suitIndex + "_"+ rankIndex);
+				rankIndex ++;
+				if(rankIndex == 13) {
+					rankIndex = 0; suitIndex++;
 				}
 			}
 
