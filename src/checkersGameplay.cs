@@ -484,7 +484,6 @@ public class checkersGameplay : MonoBehaviour {
 			}
 		}
 		ghostSet = false;
-		string ps1 = (tappingGhost != null) ? "Y" : "N" ;
 
         guessMoves(tappingGhost);
 	}
