@@ -617,8 +617,7 @@ public class checkersGameplay : MonoBehaviour {
 		for (int i = 0; i < stonesParent.childCount; i++) {
 			Stone _tempStone =  stonesParent.GetChild(i).GetComponent<Stone>();
 			if (_tempStone.type == whosTurn) {
-				bool _function = guessMoves (_tempStone, false, true);
-				if (_function) {
+				if (guessMoves (_tempStone, false, true)) {
 					return false;				}
 			}
 		}
