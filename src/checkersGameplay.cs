@@ -464,8 +464,7 @@ public class checkersGameplay : MonoBehaviour {
 		if (!ghostSet) {
 			for (int i = 0; i < ghostsParent.childCount; i++)
 			{
-				Stone _tempStone =  ghostsParent.GetChild(i).GetComponent<Stone>();
-				tappingGhost = _tempStone;
+				tappingGhost = ghostsParent.GetChild(i).GetComponent<Stone>();
 			}
 
 			for (int i = 0; i < ghostsParent.childCount; i++) {
