@@ -157,13 +157,13 @@ private IEnumerator goMad_c()
 	{
 		for( int i=0; i<t; i++)
 		{
-			sprite.scale = Vector3.Lerp( initScale, finalScale, i*1f/t*1f );	
+			sprite.scale = Vector3.Lerp( initScale, finalScale, i*1f/t );	
 			yield return new WaitForSeconds(0.05f);
 		}
 
 		for( int i=0; i<t; i++)
 		{
-			sprite.scale = Vector3.Lerp( finalScale, initScale,  i*1f/t*1f );
+			sprite.scale = Vector3.Lerp( finalScale, initScale,  i*1f/t );
 			yield return new WaitForSeconds(0.05f);
 		}
 
