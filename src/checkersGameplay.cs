@@ -464,8 +464,7 @@ public class checkersGameplay : MonoBehaviour {
 		if (!ghostSet) {
 			for (int i = 0; i < ghostsParent.childCount; i++)
 			{
-				Stone _tempStone =  ghostsParent.GetChild(i).GetComponent<Stone>();
-				tappingGhost = _tempStone;
+				tappingGhost = ghostsParent.GetChild(i).GetComponent<Stone>();
 			}
 
 			for (int i = 0; i < ghostsParent.childCount; i++) {
@@ -484,7 +483,6 @@ public class checkersGameplay : MonoBehaviour {
 			}
 		}
 		ghostSet = false;
-		string ps1 = (tappingGhost != null) ? "Y" : "N" ;
 
         guessMoves(tappingGhost);
 	}
@@ -618,8 +616,7 @@ public class checkersGameplay : MonoBehaviour {
 		for (int i = 0; i < stonesParent.childCount; i++) {
 			Stone _tempStone =  stonesParent.GetChild(i).GetComponent<Stone>();
 			if (_tempStone.type == whosTurn) {
-				bool _function = guessMoves (_tempStone, false, true);
-				if (_function) {
+				if (guessMoves (_tempStone, false, true)) {
 					return false;				}
 			}
 		}
