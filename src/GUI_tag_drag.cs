@@ -347,13 +347,13 @@ public class GUI_tag_drag : MonoBehaviour
             child_transform.localPosition = new Vector3(temp_x, temp_y, child_transform.localPosition.z);
             if (D_Horizontal || D_Both)
             {
-                Transform targeting_scret_transform = target_x_axis.GetChild(0);
-                targeting_scret_transform.localPosition = new Vector3(child_transform.localPosition.x * unit_factor_x, targeting_scret_transform.localPosition.y, targeting_scret_transform.localPosition.z);
+                Transform target_child_transform = target_x_axis.GetChild(0);
+                target_child_transform.localPosition = new Vector3(child_transform.localPosition.x * unit_factor_x, target_child_transform.localPosition.y, target_child_transform.localPosition.z);
             }
             if (D_Vertical || D_Both)
             {
-                Transform targeting_scret_transform = target_y_axis.GetChild(0);
-                targeting_scret_transform.localPosition = new Vector3(targeting_scret_transform.localPosition.x, child_transform.localPosition.y * unit_factor_y, targeting_scret_transform.localPosition.z);
+                Transform target_child_transform = target_y_axis.GetChild(0);
+                target_child_transform.localPosition = new Vector3(target_child_transform.localPosition.x, child_transform.localPosition.y * unit_factor_y, target_child_transform.localPosition.z);
             }
         }
         if (functionality_name == "Scrollable_Area_or_Scrollable_Area_and_Slider")
@@ -367,13 +367,13 @@ public class GUI_tag_drag : MonoBehaviour
             {
                 if (D_Horizontal || D_Both)
                 {
-                    Transform targeting_scret_transform = target_x_axis.GetChild(0);
-                    targeting_scret_transform.localPosition = new Vector3(child_transform.localPosition.x * unit_factor_x, targeting_scret_transform.localPosition.y, targeting_scret_transform.localPosition.z);
+                    Transform target_child_transform = target_x_axis.GetChild(0);
+                    target_child_transform.localPosition = new Vector3(child_transform.localPosition.x * unit_factor_x, target_child_transform.localPosition.y, target_child_transform.localPosition.z);
                 }
                 if (D_Vertical || D_Both)
                 {
-                    Transform targeting_scret_transform = target_y_axis.GetChild(0);
-                    targeting_scret_transform.localPosition = new Vector3(targeting_scret_transform.localPosition.x, child_transform.localPosition.y * unit_factor_y, targeting_scret_transform.localPosition.z);
+                    Transform target_child_transform = target_y_axis.GetChild(0);
+                    target_child_transform.localPosition = new Vector3(target_child_transform.localPosition.x, child_transform.localPosition.y * unit_factor_y, target_child_transform.localPosition.z);
                 }
             }
         }
