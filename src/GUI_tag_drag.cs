@@ -306,12 +306,12 @@ public class GUI_tag_drag : MonoBehaviour
                 tags_script = collided_transform.GetComponent<tags>();
                 if (tags_script != null && tags_script.expandible_area_background && tags_script.expandible_area_id == expandible_area_id)
                 {
-                    GUI_tag_drag temp_script = (tags_script.expandible_tab_transform).GetComponent<GUI_tag_drag>();
-                    collided_transform_index = temp_script.index;
+                    GUI_tag_drag collided_tab_script = (tags_script.expandible_tab_transform).GetComponent<GUI_tag_drag>();
+                    collided_transform_index = collided_tab_script.index;
                     tags_script.expandible_tab_transform.localPosition = new Vector3(tags_script.expandible_tab_transform.localPosition.x, -(tab_height * index), tags_script.expandible_tab_transform.localPosition.z);
-                    temp_script.index = index;
+                    collided_tab_script.index = index;
                     int ind = index + 1;
-                    if (indexing) { temp_script.index_textmesh.GetComponent<tk2dTextMesh>().text = "" + ind + " -"; }
+                    if (indexing) { collided_tab_script.index_textmesh.GetComponent<tk2dTextMesh>().text = "" + ind + " -"; }
                     index = collided_transform_index;
                     ind = index + 1;
                     if (indexing) { index_textmesh.GetComponent<tk2dTextMesh>().text = "" + ind + " -"; }
