@@ -96,7 +96,7 @@ public class GUI_tag_drag : MonoBehaviour
     private int collided_transform_index;
     private float temp_x;
     private float temp_y;
-    private Vector3 temp;
+    private Vector3 tab_bg_screen_point;
     private Transform collided_transform;
     private tags tags_script;
 
@@ -296,9 +296,9 @@ public class GUI_tag_drag : MonoBehaviour
         }
         if (F_Expandable_Tabs)
         {
-            temp = Camera.main.WorldToScreenPoint(tab_bg.position);
-            temp = new Vector3(temp.x, temp.y, 0);
-            ray = Camera.main.ScreenPointToRay(temp);
+            tab_bg_screen_point = Camera.main.WorldToScreenPoint(tab_bg.position);
+            tab_bg_screen_point = new Vector3(tab_bg_screen_point.x, tab_bg_screen_point.y, 0);
+            ray = Camera.main.ScreenPointToRay(tab_bg_screen_point);
 
             if (Physics.Raycast(ray, out hit, 60, layerMask))
             {
