@@ -167,10 +167,10 @@ public class GUI_tag_btn : MonoBehaviour
         ray = this.SR.GUI_Manager_script.SelfCam.ScreenPointToRay(this.finger_current_position);
         if (Physics.Raycast(ray, out hit, 200, layerMask))
         {
-            var temScr = hit.transform.parent.GetComponent<GUI_tag_btn>();
-            if (temScr != null)
+            var hit_btn_script = hit.transform.parent.GetComponent<GUI_tag_btn>();
+            if (hit_btn_script != null)
             {
-                if (temScr.ButtonId != this.ButtonId) { finger_lifted(false); }
+                if (hit_btn_script.ButtonId != this.ButtonId) { finger_lifted(false); }
             }
             else
             {
