@@ -96,7 +96,7 @@ public class GUI_tag_drag : MonoBehaviour
     private int collided_transform_index;
     private float temp_x;
     private float temp_y;
-    private Vector3 temp;
+    private Vector3 tab_bg_screen_point;
     private Transform collided_transform;
     private tags tags_script;
 
@@ -296,9 +296,9 @@ public class GUI_tag_drag : MonoBehaviour
         }
         if (F_Expandable_Tabs)
         {
-            temp = Camera.main.WorldToScreenPoint(tab_bg.position);
-            temp = new Vector3(temp.x, temp.y, 0);
-            ray = Camera.main.ScreenPointToRay(temp);
+            tab_bg_screen_point = Camera.main.WorldToScreenPoint(tab_bg.position);
+            tab_bg_screen_point = new Vector3(tab_bg_screen_point.x, tab_bg_screen_point.y, 0);
+            ray = Camera.main.ScreenPointToRay(tab_bg_screen_point);
 
             if (Physics.Raycast(ray, out hit, 60, layerMask))
             {
@@ -306,12 +306,12 @@ public class GUI_tag_drag : MonoBehaviour
                 tags_script = collided_transform.GetComponent<tags>();
                 if (tags_script != null && tags_script.expandible_area_background && tags_script.expandible_area_id == expandible_area_id)
                 {
-                    GUI_tag_drag temp_script = (tags_script.expandible_tab_transform).GetComponent<GUI_tag_drag>();
-                    collided_transform_index = temp_script.index;
+                    GUI_tag_drag collided_tab_script = (tags_script.expandible_tab_transform).GetComponent<GUI_tag_drag>();
+                    collided_transform_index = collided_tab_script.index;
                     tags_script.expandible_tab_transform.localPosition = new Vector3(tags_script.expandible_tab_transform.localPosition.x, -(tab_height * index), tags_script.expandible_tab_transform.localPosition.z);
-                    temp_script.index = index;
+                    collided_tab_script.index = index;
                     int ind = index + 1;
-                    if (indexing) { temp_script.index_textmesh.GetComponent<tk2dTextMesh>().text = "" + ind + " -"; }
+                    if (indexing) { collided_tab_script.index_textmesh.GetComponent<tk2dTextMesh>().text = "" + ind + " -"; }
                     index = collided_transform_index;
                     ind = index + 1;
                     if (indexing) { index_textmesh.GetComponent<tk2dTextMesh>().text = "" + ind + " -"; }
@@ -347,13 +347,13 @@ public class GUI_tag_drag : MonoBehaviour
             child_transform.localPosition = new Vector3(temp_x, temp_y, child_transform.localPosition.z);
             if (D_Horizontal || D_Both)
             {
-                Transform targeting_scret_transform = target_x_axis.GetChild(0);
-                targeting_scret_transform.localPosition = new Vector3(child_transform.localPosition.x * unit_factor_x, targeting_scret_transform.localPosition.y, targeting_scret_transform.localPosition.z);
+                Transform target_child_transform = target_x_axis.GetChild(0);
+                target_child_transform.localPosition = new Vector3(child_transform.localPosition.x * unit_factor_x, target_child_transform.localPosition.y, target_child_transform.localPosition.z);
             }
             if (D_Vertical || D_Both)
             {
-                Transform targeting_scret_transform = target_y_axis.GetChild(0);
-                targeting_scret_transform.localPosition = new Vector3(targeting_scret_transform.localPosition.x, child_transform.localPosition.y * unit_factor_y, targeting_scret_transform.localPosition.z);
+                Transform target_child_transform = target_y_axis.GetChild(0);
+                target_child_transform.localPosition = new Vector3(target_child_transform.localPosition.x, child_transform.localPosition.y * unit_factor_y, target_child_transform.localPosition.z);
             }
         }
         if (functionality_name == "Scrollable_Area_or_Scrollable_Area_and_Slider")
@@ -367,13 +367,13 @@ public class GUI_tag_drag : MonoBehaviour
             {
                 if (D_Horizontal || D_Both)
                 {
-                    Transform targeting_scret_transform = target_x_axis.GetChild(0);
-                    targeting_scret_transform.localPosition = new Vector3(child_transform.localPosition.x * unit_factor_x, targeting_scret_transform.localPosition.y, targeting_scret_transform.localPosition.z);
+                    Transform target_child_transform = target_x_axis.GetChild(0);
+                    target_child_transform.localPosition = new Vector3(child_transform.localPosition.x * unit_factor_x, target_child_transform.localPosition.y, target_child_transform.localPosition.z);
                 }
                 if (D_Vertical || D_Both)
                 {
-                    Transform targeting_scret_transform = target_y_axis.GetChild(0);
-                    targeting_scret_transform.localPosition = new Vector3(targeting_scret_transform.localPosition.x, child_transform.localPosition.y * unit_factor_y, targeting_scret_transform.localPosition.z);
+                    Transform target_child_transform = target_y_axis.GetChild(0);
+                    target_child_transform.localPosition = new Vector3(target_child_transform.localPosition.x, child_transform.localPosition.y * unit_factor_y, target_child_transform.localPosition.z);
                 }
             }
         }
