@@ -8,7 +8,7 @@ public SR SR;
 void Start(){
 
 	if(SR==null){
-		SR = GameObject.Find("Scripts_Reference").GetComponent<SR>() as SR;
+		SR = GameObject.Find("Scripts_Reference").GetComponent<SR>();
 	}
 
 		resolution_factor = (float)1280/ (float)(Screen.width + Screen.height);
@@ -25,7 +25,7 @@ void Start(){
 	}
 	
 	
-	SelfCam = this.GetComponent< Camera>() as Camera;
+	SelfCam = this.GetComponent< Camera>();
 	
 }
 
@@ -105,7 +105,7 @@ void finger_touched_screen(Vector3 finger_position,int finger_id){
 	
 		if(Physics.Raycast(ray, out hit, 200 ,layerMask)){
 			collided_object = hit.collider.transform;	
-			GUI_TAGS_script = collided_object.GetComponent<GUI_TAGS>() as GUI_TAGS;
+			GUI_TAGS_script = collided_object.GetComponent<GUI_TAGS>();
 			
 			if(GUI_TAGS_script!=null){
 				GUI_TAGS_script.finger_touched(finger_id,finger_position);
@@ -120,7 +120,7 @@ void finger_touched_screen(Vector3 finger_position,int finger_id){
 		
 		if(Physics.Raycast(ray, out hit, 200,layerMask_1)){
 			collided_object_1 = hit.collider.transform;	
-			GUI_TAGS_script_1 = collided_object_1.GetComponent<GUI_TAGS>() as GUI_TAGS;
+			GUI_TAGS_script_1 = collided_object_1.GetComponent<GUI_TAGS>();
 			
 			if(GUI_TAGS_script_1!=null){
 				GUI_TAGS_script_1.finger_touched(finger_id,finger_position);

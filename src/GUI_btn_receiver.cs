@@ -10,7 +10,7 @@ public bool checkers;
 
 void Start(){//		SCRIPTS REFERENCE
 	if(SR==null){
-		SR = GameObject.Find("Scripts_Reference").GetComponent<SR>() as SR;
+		SR = GameObject.Find("Scripts_Reference").GetComponent<SR>();
 	}
 }
 
@@ -18,7 +18,7 @@ GUI_tag_btn BtnScript;
 public void initiate(string btn_name,Transform btn_transform = null){
 
 	if(btn_transform!=null){
-		BtnScript = btn_transform.GetComponent<GUI_tag_btn>() as GUI_tag_btn;
+		BtnScript = btn_transform.GetComponent<GUI_tag_btn>();
 	}
 
 	if(btn_name == "ForceScaleToOne"){
@@ -49,7 +49,7 @@ public void initiate(string btn_name,Transform btn_transform = null){
 		}
 
 		if(btn_name=="RearrangeAllGrabCards"){
-			Card CardScript = btn_transform.GetComponent<Card>() as Card;
+			Card CardScript = btn_transform.GetComponent<Card>();
 			SR.GSF_Solitaire.RearrangeAllGrabCards(CardScript,true,false);
 		}
 

@@ -30,7 +30,7 @@ Touch touch;
 
 void Start(){		//		SCRIPTS REFERENCE
 	if(SR==null){
-		SR = GameObject.Find("Scripts_Reference").GetComponent<SR>() as SR;
+		SR = GameObject.Find("Scripts_Reference").GetComponent<SR>();
 	}
 
 	self_transform = transform;
@@ -47,7 +47,7 @@ void Start(){		//		SCRIPTS REFERENCE
 		vertical = true;
 	}
 
-	Card = GetComponent<Card>() as Card;
+	Card = GetComponent<Card>();
 }
 
 void Update () {

@@ -19,7 +19,7 @@ Touch touch;
 void Start(){
 
 	if(SR==null){
-		SR = GameObject.Find("Scripts_Reference").GetComponent<SR>() as SR;
+		SR = GameObject.Find("Scripts_Reference").GetComponent<SR>();
 	}
 
 
