@@ -11,7 +11,7 @@ void Start(){
 		SR = GameObject.Find("Scripts_Reference").GetComponent<SR>();
 	}
 
-		resolution_factor = (float)1280/ (float)(Screen.width + Screen.height);
+		resolution_factor = (float)1280/ (Screen.width + Screen.height);
 	
 	
 	
