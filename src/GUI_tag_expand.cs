@@ -94,7 +94,7 @@ public class GUI_tag_expand : MonoBehaviour {
 				}
 			}
 			if(Application.isEditor){
-				finger_moved((Vector3)Input.mousePosition);
+				finger_moved(Input.mousePosition);
 				if(Input.GetMouseButtonUp(0)){
 					finger_lifted();
 				}

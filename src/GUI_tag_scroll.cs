@@ -77,7 +77,7 @@ public class GUI_tag_scroll : MonoBehaviour {
 				}
 			}
 			if(Application.isEditor){
-				finger_moved((Vector3)Input.mousePosition);
+				finger_moved(Input.mousePosition);
 				if(Input.GetMouseButtonUp(0)){
 					finger_lifted();
 				}
