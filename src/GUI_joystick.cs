@@ -110,10 +110,10 @@ void finger_moved(Vector3 finger_position){
 	joystick_helper.position = joystick.GetChild (0).position;
 
 
-	temp_1 = new Vector2(0,0);
-	temp_2 = new Vector2(child_transform.localPosition.x,child_transform.localPosition.y);
+	center = new Vector2(0,0);
+	targetPos = new Vector2(child_transform.localPosition.x,child_transform.localPosition.y);
 
-	swipe_angle = Mathf.Atan2(temp_2.y - temp_1.y, temp_2.x - temp_1.x) * 180 / Mathf.PI;
+	swipe_angle = Mathf.Atan2(targetPos.y - center.y, targetPos.x - center.x) * 180 / Mathf.PI;
 
 	if(swipe_angle < 0){
 		swipe_angle = swipe_angle + 360;
@@ -126,7 +126,7 @@ void finger_moved(Vector3 finger_position){
 float temp_x;
 float temp_y;
 
-Vector2 temp_1;
-Vector2 temp_2;
+Vector2 center;
+Vector2 targetPos;
 float swipe_angle;
 }
