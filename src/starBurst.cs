@@ -34,14 +34,14 @@ public class starBurst : MonoBehaviour
 
 		Stopped = false;
 
-		Transform tempChild = transform.GetChild(_type);
+		Transform burstGroup = transform.GetChild(_type);
 
-		tempChild.localPosition = _position;
+		burstGroup.localPosition = _position;
 		bool withColor = false;
 		if( _type == 0 ) withColor = true;
 
 
-		for(int i=0; i<tempChild.childCount; i++)
+		for(int i=0; i<burstGroup.childCount; i++)
 		{
 			if( Stopped ) return;
 
@@ -57,14 +57,14 @@ public class starBurst : MonoBehaviour
 
 		Stopped = false;
 
-		Transform tempChild = transform.GetChild(0);
-		tempChild.localPosition = _position;
+		Transform burstGroup = transform.GetChild(0);
+		burstGroup.localPosition = _position;
 
-		for(int i=0; i<tempChild.childCount; i++)
+		for(int i=0; i<burstGroup.childCount; i++)
 		{
 			if( Stopped ) return;
 
-			Transform star = tempChild.GetChild(i);
+			Transform star = burstGroup.GetChild(i);
 
 			StartCoroutine( animateStar( star,true, lifeOfStar, 0 ) );
 		}
