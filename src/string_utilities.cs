@@ -7,7 +7,7 @@ public SR SR;
 void Start(){
 
 	if(SR==null){
-		SR = GameObject.Find("Scripts_Reference").GetComponent<SR>() as SR;
+		SR = GameObject.Find("Scripts_Reference").GetComponent<SR>();
 	}
 }
 
