@@ -23,7 +23,6 @@ void Update () {
 
 public int find_no_of_slots(string txt, string separator){ 
 	int count = 0;
-	count = 0;	
 
 	while(txt.IndexOf(separator)>-1){
 		txt = txt.Remove(txt.IndexOf(separator), separator.Length);
