@@ -48,23 +48,23 @@ public int string_to_int(string text){
 }
 
 string[] text_array = new string[1];
-string temp_text;
+string slot_text;
 int text_array_index;
 public string[] string_to_string_array(string text,string seperator){
 
 	text_array = new string[find_no_of_slots(text,seperator)];
-	temp_text = string.Empty;
+	slot_text = string.Empty;
 	text_array_index = 0;
 	
 	
 	for(int i=0;i<text.Length;i++){
 		
 		if(i+seperator.Length>text.Length || text.Substring(i,seperator.Length)!=seperator){
-			temp_text += text.Substring(i,1);
+			slot_text += text.Substring(i,1);
 		}else{
-			text_array[text_array_index] = temp_text;
+			text_array[text_array_index] = slot_text;
 			text_array_index += 1;
-			temp_text = string.Empty;
+			slot_text = string.Empty;
 			i += seperator.Length-1;
 		}
 	}
