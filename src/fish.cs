@@ -70,7 +70,7 @@ public class fish : MonoBehaviour
             //forward move
             for (int i = 1; i <= ts; i++)
             {
-                fishTransform.position = Vector3.Lerp(startPos, endPos, i / ts * 1);
+                fishTransform.position = Vector3.Lerp(startPos, endPos, i / ts);
                 yield return new WaitForSeconds(0.02f);
             }
 
@@ -92,11 +92,11 @@ public class fish : MonoBehaviour
                 {
                     // The heading sweeps 360 to 180 or 180 to 0, matching the half circle's
                     // direction.
-                    yAngle = Mathf.Lerp(360, 180, i / tt * 1);
+                    yAngle = Mathf.Lerp(360, 180, i / tt);
                 }
                 else
                 {
-                    yAngle = Mathf.Lerp(180, 0, i / tt * 1);
+                    yAngle = Mathf.Lerp(180, 0, i / tt);
                 }
                 fishTransform.localEulerAngles = new Vector3(0, yAngle, 0);
 
