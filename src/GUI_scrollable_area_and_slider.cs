@@ -230,10 +230,10 @@ public class GUI_scrollable_area_and_slider : MonoBehaviour
 		
 		if(swipe_intensity>2)
 		{
-			Vector2 v1 = new Vector2 (finger_recorded_position_for_swipe.x, finger_recorded_position_for_swipe.y); 
-			Vector2 v2 = new Vector2 (finger_current_position.x, finger_current_position.y);
+			Vector2 center = new Vector2 (finger_recorded_position_for_swipe.x, finger_recorded_position_for_swipe.y); 
+			Vector2 targetPos = new Vector2 (finger_current_position.x, finger_current_position.y);
 			
-			swipe_angle = Mathf.Atan2(v2.y - v1.y, v2.x - v1.x)*180/3.141592f;
+			swipe_angle = Mathf.Atan2(targetPos.y - center.y, targetPos.x - center.x)*180/3.141592f;
 			
 			if (swipe_angle < 0)
 			{

@@ -215,9 +215,9 @@ public class GUI_tag_btn : MonoBehaviour
         finger_current_position = this.finger_recorded_position + this.finger_delta_position;
         this.swipe_intensity = Vector3.Distance(this.finger_recorded_position, this.finger_current_position) * this.SR.GUI_Manager_script.resolution_factor;
         this.swipe_intensity = (this.swipe_intensity / 4) * this.swipe_sensitivity;
-        Vector2 temp_1 = new Vector2(this.finger_recorded_position.x, this.finger_recorded_position.y);
-        Vector2 temp_2 = new Vector2(this.finger_current_position.x, this.finger_current_position.y);
-        swipe_angle = Mathf.Atan2(temp_2.y - temp_1.y, temp_2.x - temp_1.x) * 180 / Mathf.PI;
+        Vector2 center = new Vector2(this.finger_recorded_position.x, this.finger_recorded_position.y);
+        Vector2 targetPos = new Vector2(this.finger_current_position.x, this.finger_current_position.y);
+        swipe_angle = Mathf.Atan2(targetPos.y - center.y, targetPos.x - center.x) * 180 / Mathf.PI;
         if (swipe_angle < 0) { swipe_angle = swipe_angle + 360; }
         if (swipe_angle > 315 || swipe_angle <= 45) { this.swipe_direction = "right"; }
         if (swipe_angle > 45 && swipe_angle <= 135) { this.swipe_direction = "up"; }

@@ -90,8 +90,8 @@ public class GUI_tag_drag : MonoBehaviour
     public Transform index_textmesh;
     public BoxCollider child_transform_box_collider;
     public BoxCollider tab_bg_box_collider;
-    private Vector2 temp_1; //FOR JoystcikCOde
-    private Vector2 temp_2;
+    private Vector2 center; //FOR JoystcikCOde
+    private Vector2 targetPos;
     private float swipe_angle;
     private int collided_transform_index;
     private float temp_x;
@@ -286,9 +286,9 @@ public class GUI_tag_drag : MonoBehaviour
             if (joystick.GetChild(0).localPosition.x > radius) { joystick.GetChild(0).localPosition = new Vector3(radius, 0, 0); }
             joystick_helper.position = joystick.GetChild(0).position;    // START//JOY_CONTROL_ORIENTATON
 
-            temp_1 = new Vector2(0, 0);
-            temp_2 = new Vector2(child_transform.localPosition.x, child_transform.localPosition.y);
-            swipe_angle = Mathf.Atan2(temp_2.y - temp_1.y, temp_2.x - temp_1.x) * 180 / Mathf.PI;
+            center = new Vector2(0, 0);
+            targetPos = new Vector2(child_transform.localPosition.x, child_transform.localPosition.y);
+            swipe_angle = Mathf.Atan2(targetPos.y - center.y, targetPos.x - center.x) * 180 / Mathf.PI;
             if (swipe_angle < 0) { swipe_angle = swipe_angle + 360; }
 
             joystick.localEulerAngles = new Vector3(0, 0, swipe_angle);
