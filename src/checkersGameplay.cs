@@ -386,10 +386,10 @@ public class checkersGameplay : MonoBehaviour {
 	}
 
 	public void ninjaThinks() {
-		StartCoroutine("xyza");
+		StartCoroutine("ninjaThinks_c");
 	}
 
-	IEnumerator xyza () {
+	IEnumerator ninjaThinks_c () {
 		cantTap = true;
 		awesomeStones.Clear(); normalStones.Clear(); stupidStones.Clear(); safeNormalStones.Clear(); safeGhosts.Clear();
 
