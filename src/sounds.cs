@@ -154,28 +154,28 @@ public class sounds : MonoBehaviour
 			if(activeBgMusic == 1)
 			{
 				music_1.Play();
-				MusicFadeOut(music_1, speed);
+				MusicFadeIn(music_1, speed);
 			}
 
 
 			if(activeBgMusic == 2)
 			{
 				music_2.Play();
-				MusicFadeOut(music_2,speed);
+				MusicFadeIn(music_2,speed);
 			}
 
 
 			if(activeBgMusic == 3)
 			{
 				music_3.Play();
-				MusicFadeOut(music_3,speed);
+				MusicFadeIn(music_3,speed);
 			}
 
 
 			if(activeBgMusic == 4)
 			{
 				music_4.Play();
-				MusicFadeOut(music_4,speed);
+				MusicFadeIn(music_4,speed);
 			}
 		}
 	}
@@ -185,31 +185,31 @@ public class sounds : MonoBehaviour
 	{
 		if(music_1.isPlaying)
 		{
-			MusicFadeIn(music_1, speed);
+			MusicFadeOut(music_1, speed);
 		}
 
 		if(music_2.isPlaying)
 		{
-			MusicFadeIn(music_2,speed);
+			MusicFadeOut(music_2,speed);
 		}
 
 		if(music_3.isPlaying)
 		{
-			MusicFadeIn(music_3,speed);
+			MusicFadeOut(music_3,speed);
 		}
 
 		if(music_4.isPlaying)
 		{
-			MusicFadeIn(music_4,speed);
+			MusicFadeOut(music_4,speed);
 		}
 	}
 
-	public void MusicFadeIn(AudioSource audioSource,float speed)
+	public void MusicFadeOut(AudioSource audioSource,float speed)
 	{
-		StartCoroutine(MusicFadeInCoroutine(audioSource,speed));
+		StartCoroutine(MusicFadeOutCoroutine(audioSource,speed));
 	}
 
-	IEnumerator MusicFadeInCoroutine(AudioSource audioSource,float speed)
+	IEnumerator MusicFadeOutCoroutine(AudioSource audioSource,float speed)
 	{
 			float remainingAmount = audioSource.volume;
 			float startedWithVolume = audioSource.volume;
@@ -227,13 +227,13 @@ public class sounds : MonoBehaviour
 			audioSource.volume = startedWithVolume;
 	}
 
-	public void MusicFadeOut(AudioSource audioSource,float speed)
+	public void MusicFadeIn(AudioSource audioSource,float speed)
 	{
-		StartCoroutine(MusicFadeOutCoroutine(audioSource,speed));
+		StartCoroutine(MusicFadeInCoroutine(audioSource,speed));
 	}
 
 
-	IEnumerator MusicFadeOutCoroutine(AudioSource audioSource,float speed)
+	IEnumerator MusicFadeInCoroutine(AudioSource audioSource,float speed)
 	{
 			float finalVolume = audioSource.volume;
 			float currentVolume = 0;
